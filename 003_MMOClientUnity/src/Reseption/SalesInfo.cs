@@ -1,0 +1,10 @@
+using Sql2Cs;
+
+namespace MMO.Client.Unity.Reseption
+{
+    public class SalesInfo
+    {
+        public string token;
+        public int vehicleId;
+    }
+}
