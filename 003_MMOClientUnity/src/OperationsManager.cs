@@ -132,11 +132,11 @@ namespace MMO.Client.Unity
                 {
                     ret = hnd.Start(data);
 
-                    if (ret == EOpRet.Wait)
+                    if (ret == EOpRet.IN_PROGRESS)
                     {
                         // Calls Update synchronously until it stops returning Wait, blocking the
                         // caller meanwhile.
-                        while (ret == EOpRet.Wait)
+                        while (ret == EOpRet.IN_PROGRESS)
                         {
                             ret = hnd.Update();
                         }
@@ -153,7 +153,7 @@ namespace MMO.Client.Unity
                     hnd.OnFauled(returnCode);
                     if (activeOperaData != null && activeOperaData.Value.m_finishCallback != null)
                     {
-                        activeOperaData.Value.m_finishCallback(hnd, EOpRet.Failed);
+                        activeOperaData.Value.m_finishCallback(hnd, EOpRet.FAULED);
                     }
                 }
             }

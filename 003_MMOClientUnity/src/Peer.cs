@@ -2,7 +2,6 @@ using System;
 using ExitGames.Client.Photon;
 using MMO.Common;
 using MMO.Common.Operations;
-using MMO.Client.Unity.Area;
 using Object = UnityEngine.Object;
 
 namespace MMO.Client.Unity

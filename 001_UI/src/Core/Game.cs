@@ -5,7 +5,6 @@ using MMO.Client.Unity;
 using MMO.Client.Unity.Items;
 using MMO.Client.Unity.Reseption;
 using ExitGames.Client.Photon;
-using MMO.Client.Unity.Unity3DUtils;
 using Utils;
 using System.Xml.Serialization;
 using UnityEngine;

@@ -13,6 +13,7 @@ using StaticData;
 using MMO.Client.Unity.Reseption;
 using UI.Social;
 using UnityEngine.UI;
+using Cl2Rc_StartRevardedAds = MMO.Client.Unity.Operations.Cl2Rc_StartRevardedAds;
 
 namespace UI
 {

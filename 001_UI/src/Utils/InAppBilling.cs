@@ -73,9 +73,9 @@ namespace Utils{
 						
 						var infoParams = new Dictionary<string, object>();
 						try{
-							infoParams.Add("userName", RcClient.Instance.Rc.UserName);
-							infoParams.Add("xp", RcClient.Instance.Rc.Xp);
-							infoParams.Add("createTime", RcClient.Instance.Rc.AccountCreateSecondsTime);
+							infoParams.Add("userName", Reseption.RcClient.Instance.Rc.UserName);
+							infoParams.Add("xp", Reseption.RcClient.Instance.Rc.Xp);
+							infoParams.Add("createTime", Reseption.RcClient.Instance.Rc.AccountCreateSecondsTime);
 						}catch{}
 						var product =  UM_InAppPurchaseManager.Instance.GetProductById(transaction.productId);
 						Answers.LogPurchase ((decimal)product.ActualPriceValue, product.CurrencyCode, transaction.success, product.id, null, product.id, infoParams);

@@ -4,7 +4,6 @@ using MMO.Common.NetData;
 using MMO.Common.Operations;
 using MMO.Client.Unity.Items;
 using MMO.Client.Unity.Operations;
-using OperationCode = MMO.Common.Operations.OperationCode;
 
 namespace MMO.Client.Unity.GameStates
 {
@@ -45,14 +44,14 @@ namespace MMO.Client.Unity.GameStates
         /// </summary>
         public void OnActivate()
         {
-            m_game.OpManager.Register(new EnterToWorld());
-            m_game.OpManager.Register(new Move());
-            m_game.OpManager.Register(new LookToPoint());
-            m_game.OpManager.Register(new TryAttack());
-            m_game.OpManager.Register(new CreateExplosion());
-            m_game.OpManager.Register(new GetProperties());
-            m_game.OpManager.Register(new TryPickUp());
-            m_game.OpManager.Register(new Cl2Sv_CheatsDetected());
+            m_game.OpManager.Register(new Operations.EnterToWorld());
+            m_game.OpManager.Register(new Operations.Move());
+            m_game.OpManager.Register(new Operations.LookToPoint());
+            m_game.OpManager.Register(new Operations.TryAttack());
+            m_game.OpManager.Register(new Operations.CreateExplosion());
+            m_game.OpManager.Register(new Operations.GetProperties());
+            m_game.OpManager.Register(new Operations.TryPickUp());
+            m_game.OpManager.Register(new Operations.Cl2Sv_CheatsDetected());
 
             s_iCount = 0;
         }
@@ -62,14 +61,14 @@ namespace MMO.Client.Unity.GameStates
         /// </summary>
         public void OnDeactivate()
         {
-            m_game.OpManager.UnRegister(OperationCode.EnterToWorldCode);
-            m_game.OpManager.UnRegister(OperationCode.Move);
-            m_game.OpManager.UnRegister(OperationCode.SetLookToPoint);
-            m_game.OpManager.UnRegister(OperationCode.TryAttack);
-            m_game.OpManager.UnRegister(OperationCode.CreateExplosion);
-            m_game.OpManager.UnRegister(OperationCode.GetProperties);
-            m_game.OpManager.UnRegister(OperationCode.TryPickUp);
-            m_game.OpManager.UnRegister(OperationCode.CheatsDetected);
+            m_game.OpManager.UnRegister(EType.EnterToWorld);
+            m_game.OpManager.UnRegister(EType.Move);
+            m_game.OpManager.UnRegister(EType.LookToPoint);
+            m_game.OpManager.UnRegister(EType.TryAttack);
+            m_game.OpManager.UnRegister(EType.CreateExplosion);
+            m_game.OpManager.UnRegister(EType.GetProperties);
+            m_game.OpManager.UnRegister(EType.TryPickUp);
+            m_game.OpManager.UnRegister(EType.Cl2Sv_CheatsDetected);
         }
 
         /// <summary>
@@ -99,11 +98,11 @@ namespace MMO.Client.Unity.GameStates
                 case EDataType.ItemPropertiesChanged:
                     return new EventHandler<ItemPropertiesChanged>(OnEventItemPropertiesChanged);
 
-                case EDataType.ReplicationEvent:
+                case EDataType.SceneObjectReplication:
                     return new EventHandler<SceneObjectReplication>(OnEventSceneObjectReplication);
-                case EDataType.ObjectEvent:
+                case EDataType.SceneObjectEvent:
                     return new EventHandler<SceneObjectEvent>(OnEventSceneObjectEvent);
-                case EDataType.CreatewInteractor:
+                case EDataType.CreateInteractor:
                     return new EventHandler<CreateInteractor>(OnEventCreateInteractor);
                 case EDataType.DestroyInteractor:
                     return new EventHandler<DestroyInteractor>(OnEventDestroyInteractor);
@@ -220,10 +219,10 @@ namespace MMO.Client.Unity.GameStates
             // still null.
             switch (data.m_itemType.To<EItemType>())
             {
-                case EItemType.ePlayer:
+                case EItemType.Avatar:
                     item = new ForeignItem(data.m_itemId, data.m_itemType.To<EItemType>(), m_game, data.m_avatarsItemId, data.m_replication);
                     break;
-                case EItemType.eBullet:
+                case EItemType.Bullet:
                     item = new Bullet(data.m_itemId, data.m_itemType.To<EItemType>(), m_game, data.m_avatarsItemId, data.m_replication);
                     break;
             }
@@ -236,7 +235,7 @@ namespace MMO.Client.Unity.GameStates
 
             // Only players fetch properties on first sight. Bullets work from the subscribe data
             // alone.
-            if (data.m_itemType == (byte)EItemType.ePlayer)
+            if (data.m_itemType == (byte)EItemType.Avatar)
                 item.GetProperties();
         }
 

@@ -2,7 +2,6 @@ using ExitGames.Client.Photon;
 using MMO.Common;
 using MMO.Common.NetData;
 using MMO.Common.Operations;
-using OperationCode = MMO.Common.Operations.OperationCode;
 using MMO.Client.Unity.Reseption;
 using MMO.Client.Unity.Items;
 using MMO.Client.Unity.Operations;

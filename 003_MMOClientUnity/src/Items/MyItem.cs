@@ -40,7 +40,7 @@ namespace MMO.Client.Unity.Items
 
         public override bool RequestMove(Vector3 vTargetPos, Vector3 vControls, bool bMove)
         {
-            Move.SendRequest(Game, this, vTargetPos, vControls, bMove, null);
+            Operations.Move.SendRequest(Game, this, vTargetPos, vControls, bMove, null);
             return true;
         }
 

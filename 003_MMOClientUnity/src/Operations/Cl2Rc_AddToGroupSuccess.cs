@@ -25,7 +25,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
 
         }
@@ -37,7 +37,7 @@ namespace MMO.Client.Unity.Operations
         {
             Handler handler = new Handler(rc);
             handler.Request.m_id = iId;
-            rc.RequestOperation(EType.AddToGroupSuccess, handler, callback);
+            rc.RequestOperation(EType.Cl2Rc_AddToGroupSuccess, handler, callback);
             return handler;
         }
     }

@@ -21,7 +21,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
         }
 
@@ -39,7 +39,7 @@ namespace MMO.Client.Unity.Operations
             handler.Request.m_message = strMessage;
             handler.Request.m_iHours = iHours;
             handler.Request.m_iAccId = iAccId;
-            rc.RequestOperation(EType.ChatBan, handler, callback);
+            rc.RequestOperation(EType.Cl2Rc_ChatBan, handler, callback);
             return handler;
         }
     }

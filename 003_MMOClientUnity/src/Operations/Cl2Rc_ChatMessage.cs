@@ -21,7 +21,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
         }
 
@@ -38,7 +38,7 @@ namespace MMO.Client.Unity.Operations
             handler.Request.m_iChannelId = iChannelId;
             handler.Request.m_message = message;
 
-            rc.RequestOperation(EType.ChatMessage, handler, callback);
+            rc.RequestOperation(EType.Cl2Rc_ChatMessage, handler, callback);
             return handler;
         }
     }

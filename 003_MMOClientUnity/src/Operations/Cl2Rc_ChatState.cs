@@ -21,7 +21,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
         }
 
@@ -36,7 +36,7 @@ namespace MMO.Client.Unity.Operations
             handler.Request.m_state = (byte)state;
             handler.Request.m_iMessageId = iLastMsg;
 
-            rc.RequestOperation(EType.ChatState, handler, callback);
+            rc.RequestOperation(EType.Cl2Rc_ChatState, handler, callback);
             return handler;
         }
     }

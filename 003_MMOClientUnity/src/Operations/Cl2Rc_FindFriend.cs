@@ -24,7 +24,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
 
         }
@@ -36,7 +36,7 @@ namespace MMO.Client.Unity.Operations
         {
             Handler handler = new Handler(rc);
             handler.Request.m_name = strName;
-            rc.RequestOperation(EType.FindFriend, handler, callback);
+            rc.RequestOperation(EType.Cl2Rc_FindFriend, handler, callback);
             return handler;
         }
     }

@@ -24,7 +24,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
 
         }
@@ -36,7 +36,7 @@ namespace MMO.Client.Unity.Operations
         {
             Handler handler = new Handler(rc);
             handler.Request.m_accId = id;
-            rc.RequestOperation(EType.GetUserInfo, handler, callback);
+            rc.RequestOperation(EType.Cl2Rc_GetUserInfo, handler, callback);
             return handler;
         }
     }

@@ -20,7 +20,7 @@ namespace MMO.Client.Unity.Operations
             // sends several in a row.
             ret.Request.m_token = System.Guid.NewGuid().ToString();
 
-            rc.RequestOperation(MMO.Common.Operations.EType.OP_Cl2Rc_StartRevardedAds, ret, callback);
+            rc.RequestOperation(MMO.Common.Operations.EType.Cl2Rc_StartRevardedAds, ret, callback);
             return ret;
         }
 
@@ -36,7 +36,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

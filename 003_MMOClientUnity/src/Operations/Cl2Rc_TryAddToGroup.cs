@@ -17,7 +17,7 @@ namespace MMO.Client.Unity.Operations
             var ret = new Handler(rc);
             ret.Request.m_id = iId;
 
-            rc.RequestOperation(MMO.Common.Operations.EType.OP_Cl2Rc_TryAddToGroup, ret, callback);
+            rc.RequestOperation(MMO.Common.Operations.EType.Cl2Rc_TryAddToGroup, ret, callback);
             return ret;
         }
 
@@ -33,7 +33,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

@@ -16,7 +16,7 @@ namespace MMO.Client.Unity.Operations
             ret.Request.m_itemId = iItemId;
             ret.Request.m_useMoney = bUseMoney;
 
-            rc.RequestOperation(MMO.Common.Operations.EType.OP_Cl2Rc_TryEndUpgrade, ret, callback);
+            rc.RequestOperation(MMO.Common.Operations.EType.Cl2Rc_TryEndUpgrade, ret, callback);
             return ret;
         }
 
@@ -59,11 +59,11 @@ namespace MMO.Client.Unity.Operations
                     // levels still negative.
                     Rc.Instance.ActiveUpgrade = null;
 
-                    return EOpRet.Continue;
+                    return EOpRet.SUCCESS;
                 }
                 else
                 {
-                    return EOpRet.Continue;
+                    return EOpRet.SUCCESS;
                 }
             }
         }

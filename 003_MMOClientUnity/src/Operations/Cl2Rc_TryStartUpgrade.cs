@@ -16,7 +16,7 @@ namespace MMO.Client.Unity.Operations
             ret.Request.m_vehicleId = iVehicleId;
             ret.Request.m_checkStatusOnly = checkStatusOnly;
 
-            rc.RequestOperation(MMO.Common.Operations.EType.OP_Cl2Rc_TryStartUpgrade, ret, callback);
+            rc.RequestOperation(MMO.Common.Operations.EType.Cl2Rc_TryStartUpgrade, ret, callback);
             return ret;
         }
 
@@ -87,7 +87,7 @@ namespace MMO.Client.Unity.Operations
                     }
                 }
 
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

@@ -24,7 +24,7 @@ namespace MMO.Client.Unity.Operations
                 ret.Request.m_iGolds = iCount;
             }
 
-            rc.RequestOperation(MMO.Common.Operations.EType.OP_Cl2Sv_BuyGolds, ret, callback);
+            rc.RequestOperation(MMO.Common.Operations.EType.Cl2Sv_BuyGolds, ret, callback);
             return ret;
         }
 
@@ -47,7 +47,7 @@ namespace MMO.Client.Unity.Operations
                     m_rc.Golds = this.Response.m_iGolds;
                     m_rc.Money = this.Response.m_iMoney;
                 }
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

@@ -16,13 +16,13 @@ namespace MMO.Client.Unity.Operations
         {
             var ret = new Handler(game);
             ret.Request.m_itemId = strItemId;
-            ret.Request.m_cheatType = 0;
+            ret.Request.m_cheatType = (byte)eType;
 
             ret.Request.m_fPosX = vPos.x;
             ret.Request.m_fPosY = vPos.y;
             ret.Request.m_fPosZ = vPos.z;
 
-            game.RequestOperation(MMO.Common.Operations.EType.OP_Cl2Sv_CheatsDetected, ret, callback);
+            game.RequestOperation(MMO.Common.Operations.EType.Cl2Sv_CheatsDetected, ret, callback);
             return ret;
         }
 
@@ -38,7 +38,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

@@ -23,7 +23,7 @@ namespace MMO.Client.Unity.Operations
             ret.Request.m_fPosZ = vPos.z;
             ret.Request.m_bulletItemId = bulletId;
 
-            game.RequestOperation(MMO.Common.Operations.EType.OP_CreateExplosion, ret, callback);
+            game.RequestOperation(MMO.Common.Operations.EType.CreateExplosion, ret, callback);
             return ret;
         }
 
@@ -43,10 +43,10 @@ namespace MMO.Client.Unity.Operations
                 // explosions apart through the EOpRet passed to the callback.
                 if (!this.Response.m_bSuccess)
                 {
-                    return EOpRet.Error;
+                    return EOpRet.FAULED;
                 }
 
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

@@ -14,7 +14,7 @@ namespace MMO.Client.Unity.Operations
             ret.Request.m_iAccountId = iAccountId;
             ret.Request.m_strToken = strToken;
 
-            game.RequestOperation(MMO.Common.Operations.EType.OP_EnterToWorld, ret, callback);
+            game.RequestOperation(MMO.Common.Operations.EType.EnterToWorld, ret, callback);
             return ret;
         }
 
@@ -42,7 +42,7 @@ namespace MMO.Client.Unity.Operations
                 Vector3 vPos = new Vector3(Response.m_fPositionX, Response.m_fPositionY, Response.m_fPositionZ);
 
                 m_game.OnEnterToWorld(this.Response.m_itemId, vPos);
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

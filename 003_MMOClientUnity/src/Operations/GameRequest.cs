@@ -17,7 +17,7 @@ namespace MMO.Client.Unity.Operations
             var ret = new Handler(rc);
             ret.Request.m_iVehicleId = iSelectedVehicle;
 
-            rc.RequestOperation(MMO.Common.Operations.EType.OP_GameRequest, ret, callback);
+            rc.RequestOperation(MMO.Common.Operations.EType.GameRequest, ret, callback);
             return ret;
         }
 
@@ -33,7 +33,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

@@ -19,7 +19,7 @@ namespace MMO.Client.Unity.Operations
             ret.Request.m_itemType = (Byte)item.Type;
             ret.Request.m_revision = item.PropertyRevision;
 
-            game.RequestOperation(MMO.Common.Operations.EType.OP_GetProperties, ret, callback);
+            game.RequestOperation(MMO.Common.Operations.EType.GetProperties, ret, callback);
             return ret;
         }
 
@@ -35,7 +35,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                return EOpRet.Continue;
+                return EOpRet.SUCCESS;
             }
         }
     }

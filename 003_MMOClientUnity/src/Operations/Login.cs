@@ -39,6 +39,8 @@ namespace MMO.Client.Unity.Operations
                     m_rc.ChatBannedMinutesTime = Response.m_iChatBannedMinutesTime;
                     m_rc.AccountType = Response.m_iAccountType;
                     m_rc.SelectedVechicleId = Response.m_iSelectedVechicleId;
+                    m_rc.AccountCreateSecondsTime = Response.m_iAccontCreateSecondsTime;
+                    m_rc.LoginTime = UnityEngine.Time.time;
 
                     foreach (int? itemId in Response.m_vehicles.Keys)
                     {
@@ -68,7 +70,7 @@ namespace MMO.Client.Unity.Operations
                     m_rc.Listener.OnLogining(Response.m_iAccontId, Response.m_strConnectionToken);
                 }
 
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
         }
         #endregion

@@ -24,7 +24,7 @@ namespace MMO.Client.Unity.Operations
             //--------------------------------------------------------------------------------------------------------
             public override EOpRet OnStart()
             {
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
         }
         #endregion
@@ -39,7 +39,7 @@ namespace MMO.Client.Unity.Operations
                 Action<IOperationHandler, EOpRet> callback = null)
         {
             Move.Handler handler = new Move.Handler(game);
-            handler.Request.m_itemId = (int)item.Id;
+            handler.Request.m_itemId = item.Id;
             handler.Request.m_itemType = (byte)item.Type;
             handler.Request.m_fTargetPosX = vTarget.x;
             handler.Request.m_fTargetPosY = vTarget.y;

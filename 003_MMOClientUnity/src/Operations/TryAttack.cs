@@ -26,10 +26,10 @@ namespace MMO.Client.Unity.Operations
             {
                 if (!Response.m_bSuccess)
                 {
-                    return EOpRet.Fail;
+                    return EOpRet.FAULED;
                 }
 
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
         }
         #endregion
@@ -44,7 +44,7 @@ namespace MMO.Client.Unity.Operations
                 Action<IOperationHandler, EOpRet> callback = null)
         {
             TryAttack.Handler handler = new TryAttack.Handler(game);
-            handler.Request.m_itemId = (int)item.Id;
+            handler.Request.m_itemId = item.Id;
             handler.Request.m_itemType = (byte)item.Type;
             handler.Request.m_fSpawnPosX = vTarget.x;
             handler.Request.m_fSpawnPosY = vTarget.y;

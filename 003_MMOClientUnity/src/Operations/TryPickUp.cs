@@ -4,7 +4,6 @@ using MMO.Common.Operations;
 using MMO.Common.World;
 using UnityEngine;
 using StaticData;
-using MMO.Common.Knowledge;
 
 namespace MMO.Client.Unity.Operations
 {
@@ -27,10 +26,10 @@ namespace MMO.Client.Unity.Operations
             {
                 if (!Response.m_bSuccess)
                 {
-                    return EOpRet.Fail;
+                    return EOpRet.FAULED;
                 }
 
-                return EOpRet.Success;
+                return EOpRet.SUCCESS;
             }
         }
         #endregion
@@ -43,7 +42,7 @@ namespace MMO.Client.Unity.Operations
                 Action<IOperationHandler, EOpRet> callback = null)
         {
             TryPickUp.Handler handler = new TryPickUp.Handler(game);
-            handler.Request.m_itemId = (int)item.Id;
+            handler.Request.m_itemId = item.Id;
             handler.Request.m_itemType = (byte)item.Type;
             handler.Request.m_iSceneObjectId = sceneObject.Id;
 

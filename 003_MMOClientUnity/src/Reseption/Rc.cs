@@ -113,6 +113,11 @@ namespace MMO.Client.Unity.Reseption
         public int ChatBannedMinutesTime { get; set; }
         public int AccountType { get; set; }
         /// <summary>
+        /// Time.time of the last login, and the account's age in seconds at that moment.
+        /// </summary>
+        public float LoginTime { get; set; }
+        public int AccountCreateSecondsTime { get; set; }
+        /// <summary>
         /// Only Init opens the connection. Until then the state stays DISCONNECT and
         /// RequestOperation returns false.
         /// </summary>

@@ -99,7 +99,7 @@ namespace MMO.Client.Unity.World
 		{
 			foreach (string id in data.m_objects.Keys) {
 				Item item;
-				if (NetGame.Instance.TryGetItem(MMO.Common.EItemType.PLAYER, id, out item)) {
+				if (NetGame.Instance.TryGetItem(MMO.Common.EItemType.Avatar, id, out item)) {
 					// Add throws if this instance id is already mapped, for example when several
 					// players match.
 					m_arInteractor2Item.Add(data.m_instanceId, item);

@@ -27,6 +27,7 @@ namespace MMO.Common.World.Hex {
 		public Cell(Vec3 vPos, float fH, float fV, int x, int y, ECellType type)
 		{
 			Center = vPos;
+			WorldPos = vPos;
 			m_fHorizontal = fH;
 			m_fVertival = fV;
 			// The column goes to X and the row to Z; Y is always 0.

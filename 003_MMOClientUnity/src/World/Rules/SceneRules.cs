@@ -9,12 +9,19 @@ namespace MMO.Client.Unity.World.Rules
 	public class SceneRules : SceneObjectWrapper, ISceneRules
 	{
 		public virtual void OnGameEnd(GameEnd data) {}
+
+		/// <summary>
+		/// Seconds a dead player waits before respawning.
+		/// </summary>
+		public virtual float GetSpawnDelay() { return 0; }
 	}
 
 	public class CTF : SceneRules
 	{
 		[MMO.Common.World.SceneObjectTypes.SynchProperty]
 		public float spawnDelay = 0;
+
+		public override float GetSpawnDelay() { return spawnDelay; }
 
 		public override void HandleEvent(int iEventId, Hashtable param)
 		{
@@ -37,7 +44,7 @@ namespace MMO.Client.Unity.World.Rules
 			foreach (string id in data.m_arAddGolds.Keys)
 			{
 				Item item;
-				if (NetGame.Instance.TryGetItem(MMO.Common.EItemType.PLAYER, id, out item))
+				if (NetGame.Instance.TryGetItem(MMO.Common.EItemType.Avatar, id, out item))
 				{
 					PlayerInfo info = new PlayerInfo();
 					info.AvatarId	= item.Id;
