@@ -49,10 +49,10 @@ namespace UI.Group
         {
             switch ((EGroupStateCommand)state.m_state)
             {
-                case EGroupStateCommand.Created:
+                case EGroupStateCommand.Create:
                     CreateGroup(state);
                     break;
-                case EGroupStateCommand.Deleted:
+                case EGroupStateCommand.Leave:
                     DeleteGroup(state);
                     break;
             }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace LevelObjects
+{
+    /// <summary>
+    /// Tank model shown as the garage preview.
+    /// </summary>
+    public class TankView : MonoBehaviour
+    {
+    }
+}
