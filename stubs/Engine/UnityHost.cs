@@ -328,13 +328,19 @@ namespace UnityEngine
 
         private static void SendDestroy(GameObject go)
         {
-            foreach (Component c in go.m_components.ToArray())
+            // Every OnDestroy still finds the object's other components, as in Unity.
+            Component[] components = go.m_components.ToArray();
+            foreach (Component c in components)
             {
                 DestroyComponent(c, false);
             }
             foreach (Transform child in go.transform.m_children.ToArray())
             {
                 SendDestroy(child.m_gameObject);
+            }
+            foreach (Component c in components)
+            {
+                c.m_destroyed = true;
             }
             go.m_destroyed = true;
         }
@@ -355,9 +361,9 @@ namespace UnityEngine
                 StopCoroutines(mb);
                 CancelInvokes(mb, null);
             }
-            c.m_destroyed = true;
             if (alone)
             {
+                c.m_destroyed = true;
                 c.m_gameObject.m_components.Remove(c);
             }
         }

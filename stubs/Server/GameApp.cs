@@ -5,6 +5,7 @@
 // - Teams alternate 0, 1, 0, ... in the order players are added; each avatar's item id is
 //   "avatar<account id>"; the world spans (0,0,0)-(100,0,100) in tiles of 10, and team t spawns
 //   at (10 + 80 t, 0, 50).
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -97,6 +98,7 @@ namespace StandIn
                 player.X = 10 + 80 * player.Data.m_teamId;
                 player.Z = 50;
                 Peer.Player = player;
+                Console.WriteLine("Game server: " + player.ItemId + " (" + player.Data.m_name + ") entered the world " + Reception.LevelName);
 
                 Response.m_itemId = player.ItemId;
                 Response.m_fPositionX = player.X;

@@ -43,9 +43,12 @@ namespace StandIn
             {
                 frame.Write(m_stream);
             }
-            catch (Exception)
+            catch (IOException)
             {
                 // A closed client is dropped by its reader.
+            }
+            catch (ObjectDisposedException)
+            {
             }
         }
 
@@ -88,9 +91,13 @@ namespace StandIn
                     }
                 }
             }
-            catch (Exception)
+            catch (IOException)
             {
                 // The client went away.
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("Server stand-in: " + e);
             }
             finally
             {

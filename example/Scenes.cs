@@ -1,0 +1,169 @@
+// The scenes and prefabs that the host builds: blank placeholders carrying the project's
+// components, their inspector fields wired as a scene would hold them. A reference field gets
+// the scene's component of that type when there is one, else a new placeholder child; a field
+// named as a prefab (…Pref, …Perf, …Prefab) gets a registered, silent prefab.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Example
+{
+    public static class Scenes
+    {
+        private static readonly Dictionary<string, Type[]> s_scenes = new Dictionary<string, Type[]>
+        {
+            { "SelectCharacter", new[] { typeof(UI.SelectCharacterScreen), typeof(UI.Garage.GarageView), typeof(UI.StarterPackBanner),
+                typeof(UI.Group.GroupDlg), typeof(UI.Social.Chat.ActiveIfNotReadMsg), typeof(UI.Buttons.Support), typeof(CameraQualityCheck) } },
+            { "Lobby", new[] { typeof(UI.Lobby) } },
+            { StandIn.Reception.LevelName, new[] { typeof(Camera), typeof(MMO.Client.Unity.World.Scene), typeof(Rules.GameRules),
+                typeof(UI.Battle.BattleUi), typeof(LevelObjects.EnterToWorldListener) } },
+        };
+
+        public static void RegisterPrefabs()
+        {
+            LevelObjects.Factory.Instance.Cleanup();
+            RegisterPrefab("ForeignPlayer", typeof(Utils.ObjectInPool), typeof(LevelObjects.ItemView));
+            RegisterPrefab("Player_Module", typeof(Utils.ObjectInPool), typeof(LevelObjects.ItemView));
+            foreach (long iBulletId in StaticDb.Instance.bullet.Keys)
+            {
+                RegisterPrefab("Bullet_" + iBulletId, typeof(Utils.ObjectInPool), typeof(LevelObjects.Bullet));
+            }
+            foreach (long iVehicleId in StaticDb.Instance.vehicle.Keys)
+            {
+                RegisterPrefab("TankView_" + iVehicleId, typeof(LevelObjects.TankView));
+            }
+        }
+
+        /// <summary>
+        /// Builds the scene named, under an inactive root so every field is set before Awake.
+        /// </summary>
+        public static void Build(string strName)
+        {
+            Type[] components;
+            if (!s_scenes.TryGetValue(strName, out components))
+            {
+                Debug.Log("No scene named " + strName);
+                return;
+            }
+
+            GameObject root = new GameObject(strName);
+            root.SetActive(false);
+            List<Component> scene = new List<Component>();
+            foreach (Type type in components)
+            {
+                GameObject obj = new GameObject(type.Name);
+                obj.transform.SetParent(root.transform, false);
+                scene.Add(obj.AddComponent(type));
+            }
+            if (strName == StandIn.Reception.LevelName)
+            {
+                BuildLevel(root, scene);
+            }
+            foreach (Component component in scene.ToArray())
+            {
+                Wire(component, scene, 0);
+            }
+            if (strName == "SelectCharacter")
+            {
+                BuildGarageList(scene);
+            }
+            root.SetActive(true);
+        }
+
+        /// <summary>
+        /// The level's camera, and its rules object under the scene as a scene object.
+        /// </summary>
+        private static void BuildLevel(GameObject root, List<Component> scene)
+        {
+            scene[0].gameObject.tag = "MainCamera";
+            MMO.Client.Unity.World.Scene level = (MMO.Client.Unity.World.Scene)scene[1];
+            GameObject rules = new GameObject("CTF");
+            rules.transform.SetParent(level.transform, false);
+            rules.AddComponent<MMO.Client.Unity.World.Objects.UniqueId>().id = 1;
+            level.m_rules = rules.AddComponent<MMO.Client.Unity.World.Rules.CTF>();
+            scene.Add(level.m_rules);
+        }
+
+        /// <summary>
+        /// One garage list item for each vehicle shown in the game, under the list's content.
+        /// </summary>
+        private static void BuildGarageList(List<Component> scene)
+        {
+            UI.Garage.GarageView garage = (UI.Garage.GarageView)scene.Find(c => c is UI.Garage.GarageView);
+            List<UI.Garage.VehileListItem> items = new List<UI.Garage.VehileListItem>();
+            foreach (StaticData.vehicle vehicle in StaticDb.Instance.vehicle.Values)
+            {
+                if (vehicle.show_in_game.Value == 1)
+                {
+                    UI.Garage.VehileListItem item = Placeholder<UI.Garage.VehileListItem>("Vehicle_" + vehicle.id.Value, garage.m_content, scene);
+                    item.m_iDbVhicleId = vehicle.id.Value;
+                    items.Add(item);
+                }
+            }
+            garage.m_arList = items.ToArray();
+        }
+
+        private static T Placeholder<T>(string strName, Transform parent, List<Component> scene) where T : Component
+        {
+            GameObject obj = new GameObject(strName);
+            obj.transform.SetParent(parent, false);
+            T component = obj.AddComponent<T>();
+            Wire(component, scene, 1);
+            return component;
+        }
+
+        private static void RegisterPrefab(string strName, params Type[] components)
+        {
+            GameObject prefab = new GameObject(strName);
+            EngineHost.Register(strName, prefab);
+            foreach (Type type in components)
+            {
+                Wire(prefab.AddComponent(type), new List<Component>(), 1);
+            }
+        }
+
+        /// <summary>
+        /// Fills the component's empty inspector fields that reference objects.
+        /// </summary>
+        private static void Wire(Component component, List<Component> scene, int iDepth)
+        {
+            foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                Type type = field.FieldType;
+                if (!typeof(Object).IsAssignableFrom(type) || field.GetValue(component) as Object != null || iDepth > 3)
+                {
+                    continue;
+                }
+                bool bPrefab = field.Name.EndsWith("Pref") || field.Name.EndsWith("Perf") || field.Name.EndsWith("Prefab");
+                Component existing = bPrefab ? null : scene.Find(c => type.IsInstanceOfType(c) && c != component);
+                if (existing != null)
+                {
+                    field.SetValue(component, existing);
+                    continue;
+                }
+                if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+                {
+                    GameObject obj = new GameObject(field.Name);
+                    if (bPrefab)
+                    {
+                        EngineHost.Register(field.Name, obj);
+                    }
+                    else
+                    {
+                        obj.transform.SetParent(component.transform, false);
+                    }
+                    if (type == typeof(GameObject))
+                    {
+                        field.SetValue(component, obj);
+                        continue;
+                    }
+                    Component child = typeof(Transform).IsAssignableFrom(type) && type != typeof(RectTransform) ? obj.transform : obj.AddComponent(type);
+                    field.SetValue(component, child);
+                    Wire(child, scene, iDepth + 1);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using Xunit;
+using UnityEngine;
+using MMO.Client.Unity.Reseption;
+using Example;
+
+// The engine stand-in and the game's singletons are process-wide: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// S1, R1, R12, G1, G2: the start as the example runs it, against the server stand-in.
+    /// </summary>
+    public class StartTests : IDisposable
+    {
+        public void Dispose()
+        {
+            Host.Stop();
+        }
+
+        [Fact]
+        public void StartLogsInAndShowsSelectCharacter()
+        {
+            Host.Start();
+            Assert.True(Host.RunUntil(() => Host.Find<UI.SelectCharacterScreen>() != null));
+
+            StandIn.Account account = Host.Server.Reception.Accounts.Find(a => a.Id == Rc.Instance.AccountId);
+            Assert.Equal(account.Token, Rc.Instance.Token);
+            Assert.Equal(account.Golds, Rc.Instance.Golds);
+            Assert.Equal(account.Name, Rc.Instance.UserName);
+            Assert.Equal(2, Rc.Instance.SelectedVechicleId);
+            Assert.Equal(2, Rc.Instance.Items[0].vehicle_id.Value);
+            Assert.Equal("SelectCharacter", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void StartJoinsABattleAndEntersTheWorld()
+        {
+            Host.Start();
+            Assert.True(Host.RunUntil(() => Host.Find<UI.SelectCharacterScreen>() != null));
+            Host.Find<UI.SelectCharacterScreen>().OnPressStartBtn();
+
+            Assert.True(Host.RunUntil(() => MMO.Client.Unity.NetGame.Instance != null && MMO.Client.Unity.NetGame.Instance.Avatar != null));
+            MMO.Client.Unity.NetGame game = MMO.Client.Unity.NetGame.Instance;
+            Assert.Equal(StandIn.Reception.LevelName, Application.loadedLevelName);
+            Assert.Equal(StandIn.Reception.LevelName, game.WorldData.Name);
+            Assert.Equal("avatar" + Rc.Instance.AccountId, game.Avatar.Id);
+            Assert.Equal(10f, game.Avatar.Position.x);
+            Assert.True(Host.RunUntil(() => Core.Game.Instance.Rules.LocalPlayer != null));
+            Assert.Same(game.Avatar, Core.Game.Instance.Rules.LocalPlayer.Item);
+        }
+    }
+}
