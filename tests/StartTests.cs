@@ -17,6 +17,8 @@ namespace Tests
         public void Dispose()
         {
             Host.Stop();
+            MMO.Client.Unity.GameStates.Connected.s_strClientLogin = null;
+            MMO.Client.Unity.GameStates.Connected.s_strClientPassword = null;
         }
 
         [Fact]
@@ -49,6 +51,52 @@ namespace Tests
             Assert.Equal(10f, game.Avatar.Position.x);
             Assert.True(Host.RunUntil(() => Core.Game.Instance.Rules.LocalPlayer != null));
             Assert.Same(game.Avatar, Core.Game.Instance.Rules.LocalPlayer.Item);
+        }
+    
+        [Fact]
+        public void WrongPasswordCachesNothing()
+        {
+            Host.Start();
+            Host.Server.Reception.CreateAccount("bob", "secret");
+            MMO.Client.Unity.GameStates.Connected.s_strClientLogin = "bob";
+            MMO.Client.Unity.GameStates.Connected.s_strClientPassword = "wrong";
+            Assert.True(Host.RunUntil(() => Rc.Instance != null && Rc.Instance.ConnectState == ERcConnectState.CONNECT));
+            Host.Run(1);
+
+            Assert.Null(Rc.Instance.Token);
+            Assert.Equal(0, Rc.Instance.AccountId);
+            Assert.NotEqual("SelectCharacter", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void UnreachableReceptionSendsNoLogin()
+        {
+            Host.Start();
+            int iAccounts = Host.Server.Reception.Accounts.Count;
+            string strHeard = null;
+            Application.logMessageReceived += (message, stack, type) =>
+            {
+                if (message.StartsWith("Reception disconnected"))
+                    strHeard = message;
+            };
+            Environment.SetEnvironmentVariable("MMO_RECEPTION", "127.0.0.1:1");
+
+            Assert.True(Host.RunUntil(() => strHeard != null));
+            Assert.Equal(ERcConnectState.DISCONNECT, Rc.Instance.ConnectState);
+            Assert.Equal(iAccounts, Host.Server.Reception.Accounts.Count);
+        }
+
+        [Fact]
+        public void UnreachableGameServerEndsDisconnected()
+        {
+            Host.Start();
+            bool? connected = null;
+            Core.Game.Instance.OnConnectingResult += result => connected = result;
+            Core.Game.Instance.Init(new Core.GameSettings { ServerAddress = "127.0.0.1:1" });
+
+            Assert.True(Host.RunUntil(() => connected != null));
+            Assert.False(connected.Value);
+            Assert.Equal(MMO.Client.Unity.GameStates.GameState.Disconnected, Core.Game.Instance.State);
         }
     }
 }
