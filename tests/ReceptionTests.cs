@@ -77,6 +77,7 @@ namespace Tests
                 m_other = new Other();
             }
             Assert.True(Run(() => Host.Find<UI.SelectCharacterScreen>() != null && (m_other == null || m_other.Rc.Token != null)));
+            Rc.Instance = Reseption.RcClient.Instance.Rc;
         }
 
         private bool Run(Func<bool> condition, float fSeconds = 10)
@@ -105,6 +106,7 @@ namespace Tests
             Start();
             UI.Garage.GarageView garage = Host.Find<UI.Garage.GarageView>();
             Transform root = Host.Find<UI.SelectCharacterScreen>().transform;
+            Run(() => false, 0.2f);
 
             // Abrams (4500 golds) and the Tiger (650 money) are too dear: the top-up dialog opens.
             foreach (int iVehicle in new[] { 4, 8 })
@@ -187,7 +189,12 @@ namespace Tests
             byte[] codes = new byte[3];
             Ops.Cl2Rc_TryChangeName.SendRequest(Rc.Instance, "ab", (h, r) => codes[0] = (byte)(1 + ((Ops.Cl2Rc_TryChangeName.Handler)h).Response.m_iErrorCode));
             Ops.Cl2Rc_TryChangeName.SendRequest(Rc.Instance, strName + "-x", (h, r) => codes[1] = (byte)(1 + ((Ops.Cl2Rc_TryChangeName.Handler)h).Response.m_iErrorCode));
-            Ops.Cl2Rc_TryChangeName.SendRequest(Rc.Instance, Host.Server.Reception.Accounts[0].Name, (h, r) => codes[2] = (byte)(1 + ((Ops.Cl2Rc_TryChangeName.Handler)h).Response.m_iErrorCode));
+            string strTaken = null;
+            lock (StandIn.Server.Sync)
+            {
+                strTaken = Host.Server.Reception.CreateAccount("taken-" + Me.Id, "").Name = "Taken" + Me.Id;
+            }
+            Ops.Cl2Rc_TryChangeName.SendRequest(Rc.Instance, strTaken, (h, r) => codes[2] = (byte)(1 + ((Ops.Cl2Rc_TryChangeName.Handler)h).Response.m_iErrorCode));
             Assert.True(Run(() => codes.All(c => c > 0)));
             Assert.Equal(new byte[] { 2, 1, 3 }, codes);
             Assert.Equal(strName + "-x", Me.Name);
