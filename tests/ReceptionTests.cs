@@ -52,6 +52,8 @@ namespace Tests
                 m_other.Rc.Update();
             }
             MMO.Client.Unity.GameStates.Connected.s_strClientLogin = null;
+            // The battle's static stays set after EndGame; others wait for a new one.
+            NetGame.Instance = null;
         }
 
         private static StandIn.Account Me
