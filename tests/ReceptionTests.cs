@@ -135,13 +135,16 @@ namespace Tests
         {
             UM_InAppPurchaseManager.AddPurchaseForTest("cube.smallbox");
             Start();
-            // The billing flow fails in the store: nothing reaches the reception.
-            Utils.InAppBilling.Instance.TryBuy("cube.bigbox");
+            // The starter pack is offered to a new account; its billing flow fails in the store.
+            UI.StarterPackBanner banner = Host.Find<UI.StarterPackBanner>();
+            Assert.Equal(1f, banner.m_canvasGroup.alpha);
+            banner.OnPressBuy();
             // The select screen completes the pending purchase after 2 s; the reception refuses it.
             Assert.True(Run(() => PlayerPrefs.GetString("transaction.orderId") == "TEST-ORDER.cube.smallbox"));
             Run(() => false, 1.5f);
             Assert.Equal(0, Rc.Instance.Money);
             Assert.True(Utils.InAppBilling.IsVipUser());
+            Assert.Equal(1f, banner.m_canvasGroup.alpha);
             AndroidInAppPurchaseManager.Instance.Consume("cube.smallbox");
 
             // 100 golds cost 10 money.
