@@ -19,6 +19,7 @@ namespace Example
         public static void Start()
         {
             EngineHost.Reset();
+            MMO.Client.Unity.NetGame.Instance = null;
             if (Server == null)
             {
                 Server = StandIn.Server.Start();

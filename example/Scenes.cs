@@ -68,6 +68,7 @@ namespace Example
             if (strName == "SelectCharacter")
             {
                 BuildGarageList(scene);
+                BuildGroupSlots(scene);
             }
             root.SetActive(true);
         }
@@ -103,6 +104,19 @@ namespace Example
                 }
             }
             garage.m_arList = items.ToArray();
+        }
+
+        /// <summary>
+        /// One squad slot for each member a group holds.
+        /// </summary>
+        private static void BuildGroupSlots(List<Component> scene)
+        {
+            UI.Group.GroupDlg group = (UI.Group.GroupDlg)scene.Find(c => c is UI.Group.GroupDlg);
+            group.m_arSlots = new UI.Group.GroupSlot[5];
+            for (int i = 0; i < group.m_arSlots.Length; i++)
+            {
+                group.m_arSlots[i] = Placeholder<UI.Group.GroupSlot>("Slot_" + i, group.transform, scene);
+            }
         }
 
         private static T Placeholder<T>(string strName, Transform parent, List<Component> scene) where T : Component

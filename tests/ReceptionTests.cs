@@ -283,7 +283,6 @@ namespace Tests
         {
             Start(true);
             UI.Group.GroupDlg groupDlg = Host.Find<UI.Group.GroupDlg>();
-            groupDlg.m_arSlots = Enumerable.Range(0, 5).Select(i => Slot(groupDlg.transform)).ToArray();
             Rc2Cl_ChangeGroupState last = null;
             m_other.Rc.OnChangeGroupState += s => last = s;
 
@@ -322,17 +321,6 @@ namespace Tests
             screen.OnPressStartBtn();
             Assert.True(Run(() => Application.loadedLevelName != "SelectCharacter"));
             Assert.Equal((byte)EGroupStateCommand.StartGame, last.m_state);
-        }
-
-        private static UI.Group.GroupSlot Slot(Transform parent)
-        {
-            UI.Group.GroupSlot slot = new GameObject("GroupSlot").AddComponent<UI.Group.GroupSlot>();
-            slot.transform.SetParent(parent, false);
-            slot.m_stateFree = new GameObject("free").transform;
-            slot.m_stateNoReady = new GameObject("noready").transform;
-            slot.m_stateReady = new GameObject("ready").transform;
-            slot.m_name = new GameObject("name").AddComponent<UnityEngine.UI.Text>();
-            return slot;
         }
 
         [Fact]
