@@ -404,8 +404,9 @@ namespace UI
             Answers.LogLogin("guid", true);
             // The two-second wait gives billing time to initialise before pending purchases are
             // finished.
-            yield return new WaitForSeconds(2.0f);
             m_inapp = Utils.InAppBilling.Instance;
+            m_inapp.Init();
+            yield return new WaitForSeconds(2.0f);
             m_inapp.ComplitePurchase("android.test.purchased");
             m_inapp.ComplitePurchase("cube.smallbox");
             m_inapp.ComplitePurchase("cube.mediumbox");
@@ -445,7 +446,8 @@ namespace UI
             iCurrXp = (iCurrXp >= iEndLimit) ? iEndLimit : iCurrXp;
             m_xpValue.text = iCurrXp.ToString() + " / " + iEndLimit.ToString();
             // Example: start 100, end 250, xp 180 gives a fill of 80/150, about 0.53.
-            m_xpFill.fillAmount = ((float)(iCurrXp - iStartLimit) / (float)(iEndLimit - iStartLimit));
+            // At the top level both limits are equal: the bar is full.
+            m_xpFill.fillAmount = (iEndLimit > iStartLimit) ? ((float)(iCurrXp - iStartLimit) / (float)(iEndLimit - iStartLimit)) : 1.0f;
 
             m_levelName.text = StaticDb.Instance.levelup[iCurrentLvl].name.Value;
         }
