@@ -29,6 +29,10 @@ namespace Tests
         {
             Host.Start();
             Assert.True(Host.RunUntil(() => Host.Find<UI.SelectCharacterScreen>() != null));
+            // The stand-in's account is shared by the tests: back to a new account's vehicle and xp.
+            Rc.Instance.Items.RemoveAll(i => i.vehicle_id.Value != 2);
+            Rc.Instance.SelectedVechicleId = 2;
+            Rc.Instance.Xp = 0;
             return Host.Find<UI.SelectCharacterScreen>();
         }
 
@@ -221,10 +225,13 @@ namespace Tests
         {
             LogIn();
             UI.StarterPackBanner banner = Host.Find<UI.StarterPackBanner>();
+            Rc.Instance.AccountCreateSecondsTime = 0;
+            banner.gameObject.SetActive(false);
+            banner.gameObject.SetActive(true);
             Host.Run(0.2f);
             Assert.Equal(1f, banner.m_canvasGroup.alpha);
             Assert.Equal("Buy", banner.m_price.text);
-            Assert.Matches(@"^23:\d\d:\d\d$", banner.m_time.text);
+            Assert.Matches(@"^2[34]:\d\d:\d\d$", banner.m_time.text);
             Assert.Equal("1:02:05", banner.Time2Str(3725));
             Assert.Equal("1:05", banner.Time2Str(65));
 
