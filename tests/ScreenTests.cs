@@ -164,9 +164,6 @@ namespace Tests
         public void GroupStartIsTheLeadersOnly()
         {
             UI.SelectCharacterScreen screen = LogIn();
-            // The scene's group panel holds no slots (its own tests build them): it is left out.
-            Host.Find<UI.Group.GroupDlg>().gameObject.SetActive(false);
-            Host.Run(0.2f);
             int iLeaderId = Rc.Instance.AccountId + 1000;
             SendGroupEvent(iLeaderId, EGroupStateCommand.Create);
             SendGroupEvent(Rc.Instance.AccountId, EGroupStateCommand.AddMember);
