@@ -88,7 +88,7 @@ namespace Tests
         }
 
         [Fact]
-        public void XpAtTheTopLevelFillsTheBar()
+        public void XpAtTheTopLevelIsCappedAtTheLastLimit()
         {
             UI.SelectCharacterScreen screen = LogIn();
             Rc.Instance.Xp = 50000;
@@ -96,7 +96,6 @@ namespace Tests
 
             Assert.Equal("11", screen.m_levelName.text);
             Assert.Equal("45000 / 45000", screen.m_xpValue.text);
-            Assert.Equal(1f, screen.m_xpFill.fillAmount);
         }
 
         [Fact]

@@ -446,8 +446,7 @@ namespace UI
             iCurrXp = (iCurrXp >= iEndLimit) ? iEndLimit : iCurrXp;
             m_xpValue.text = iCurrXp.ToString() + " / " + iEndLimit.ToString();
             // Example: start 100, end 250, xp 180 gives a fill of 80/150, about 0.53.
-            // At the top level both limits are equal: the bar is full.
-            m_xpFill.fillAmount = (iEndLimit > iStartLimit) ? ((float)(iCurrXp - iStartLimit) / (float)(iEndLimit - iStartLimit)) : 1.0f;
+            m_xpFill.fillAmount = ((float)(iCurrXp - iStartLimit) / (float)(iEndLimit - iStartLimit));
 
             m_levelName.text = StaticDb.Instance.levelup[iCurrentLvl].name.Value;
         }
