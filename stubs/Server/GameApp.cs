@@ -1,10 +1,13 @@
-// Stand-in for the game server ("MMO"): one world that the reception puts players into.
-// Rules of this stand-in:
+// Stand-in for the game server ("MMO"): one world that the reception puts players into; the
+// world's rules are in GameWorld.cs. Rules of this stand-in:
 // - A player enters with the account id and login token the reception knows; anything else is
 //   refused (an empty item id).
 // - Teams alternate 0, 1, 0, ... in the order players are added; each avatar's item id is
 //   "avatar<account id>"; the world spans (0,0,0)-(100,0,100) in tiles of 10, and team t spawns
 //   at (10 + 80 t, 0, 50).
+// - Operations on an item that is not the caller's own avatar (or bullet) fail (m_bSuccess false);
+//   GetProperties answers for any avatar of the world and sends its ItemProperties after the
+//   answer; a cheat report is logged and answered as correct.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +30,19 @@ namespace StandIn
         public float X, Y, Z;
         public int Revision;
         public Hashtable Properties = new Hashtable();
+        public EItemStates State;
+        public Dictionary<int, int> Ammo = new Dictionary<int, int>();
+        public Dictionary<int, DateTime> LastAttack = new Dictionary<int, DateTime>();
+
+        public int Kills
+        {
+            get { return Properties["kills"] as int? ?? 0; }
+        }
+
+        public int Deaths
+        {
+            get { return Properties["deads"] as int? ?? 0; }
+        }
 
         public bool Entered
         {
@@ -37,11 +53,34 @@ namespace StandIn
     public class GameApp : App
     {
         public List<Player> Players { get; private set; }
+        public GameWorld World { get; private set; }
+        /// <summary>
+        /// Cheat reports as "item id:cheat type", in arrival order.
+        /// </summary>
+        public List<string> CheatReports { get; private set; }
 
         public GameApp(Server server) : base(server, "MMO")
         {
             Players = new List<Player>();
+            World = new GameWorld(this);
+            CheatReports = new List<string>();
             Handlers[EType.EnterToWorld] = c => new EnterToWorldHandler(c);
+            Handlers[EType.Move] = c => new MoveHandler(c);
+            Handlers[EType.LookToPoint] = c => new LookToPointHandler(c);
+            Handlers[EType.TryAttack] = c => new TryAttackHandler(c);
+            Handlers[EType.CreateExplosion] = c => new CreateExplosionHandler(c);
+            Handlers[EType.GetProperties] = c => new GetPropertiesHandler(c);
+            Handlers[EType.TryPickUp] = c => new TryPickUpHandler(c);
+            Handlers[EType.Cl2Sv_CheatsDetected] = c => new CheatsDetectedHandler(c);
+        }
+
+        /// <summary>
+        /// The player whose avatar the item is, when the connection is that player's.
+        /// </summary>
+        private static Player Own(Connection connection, string strItemId)
+        {
+            Player player = connection.Player;
+            return player != null && player.ItemId == strItemId ? player : null;
         }
 
         /// <summary>
@@ -76,7 +115,11 @@ namespace StandIn
         public override void OnDisconnect(Connection connection)
         {
             base.OnDisconnect(connection);
-            Players.RemoveAll(p => p.Connection == connection);
+            Player player = connection.Player;
+            if (player != null && Players.Remove(player))
+            {
+                World.Leave(player);
+            }
         }
 
         private class EnterToWorldHandler : SvBaseOperationHandler<EnterToWorld.Request, EnterToWorld.Response, Connection>
@@ -95,8 +138,7 @@ namespace StandIn
 
                 player.Connection = Peer;
                 player.ItemId = "avatar" + player.Data.m_accountId;
-                player.X = 10 + 80 * player.Data.m_teamId;
-                player.Z = 50;
+                game.World.Spawn(player);
                 Peer.Player = player;
                 Console.WriteLine("Game server: " + player.ItemId + " (" + player.Data.m_name + ") entered the world " + Reception.LevelName);
 
@@ -109,6 +151,119 @@ namespace StandIn
                 Response.m_fBottomRightZ = 100;
                 Response.m_fTileDimensionsX = 10;
                 Response.m_fTileDimensionsZ = 10;
+                return EOpRet.SUCCESS;
+            }
+
+            public override void OnEnd()
+            {
+                if (Peer.Player != null)
+                {
+                    ((GameApp)Peer.App).World.Enter(Peer.Player);
+                }
+            }
+        }
+
+        private class MoveHandler : SvBaseOperationHandler<Move.Request, Move.Response, Connection>
+        {
+            public MoveHandler(Connection peer) : base(peer) { }
+
+            public override EOpRet OnStart()
+            {
+                Player player = Own(Peer, Request.m_itemId);
+                Response.m_bSuccess = player != null;
+                if (player != null)
+                {
+                    ((GameApp)Peer.App).World.Move(player, Request.m_fTargetPosX, Request.m_fTargetPosZ, Request.m_fControllAxisX, Request.m_fControllAxisY, Request.m_bMove);
+                }
+                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+            }
+        }
+
+        private class LookToPointHandler : SvBaseOperationHandler<LookToPoint.Request, LookToPoint.Response, Connection>
+        {
+            public LookToPointHandler(Connection peer) : base(peer) { }
+
+            public override EOpRet OnStart()
+            {
+                Player player = Own(Peer, Request.m_itemId);
+                Response.m_bSuccess = player != null;
+                if (player != null)
+                {
+                    ((GameApp)Peer.App).World.LookTo(player, Request.m_fTargetPosX, Request.m_fTargetPosY, Request.m_fTargetPosZ);
+                }
+                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+            }
+        }
+
+        private class TryAttackHandler : SvBaseOperationHandler<TryAttack.Request, TryAttack.Response, Connection>
+        {
+            public TryAttackHandler(Connection peer) : base(peer) { }
+
+            public override EOpRet OnStart()
+            {
+                Player player = Own(Peer, Request.m_itemId);
+                Response.m_bSuccess = player != null && ((GameApp)Peer.App).World.TryAttack(player, Request.m_iWeaponId,
+                    new[] { Request.m_fSpawnPosX, Request.m_fSpawnPosY, Request.m_fSpawnPosZ });
+                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+            }
+        }
+
+        private class CreateExplosionHandler : SvBaseOperationHandler<CreateExplosion.Request, CreateExplosion.Response, Connection>
+        {
+            public CreateExplosionHandler(Connection peer) : base(peer) { }
+
+            public override EOpRet OnStart()
+            {
+                Player player = Own(Peer, Request.m_itemId);
+                Response.m_itemId = Request.m_bulletItemId;
+                Response.m_bSuccess = player != null && ((GameApp)Peer.App).World.Explode(player, Request.m_bulletItemId, Request.m_fPosX, Request.m_fPosZ);
+                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+            }
+        }
+
+        private class GetPropertiesHandler : SvBaseOperationHandler<GetProperties.Request, GetProperties.Response, Connection>
+        {
+            private Player m_player;
+
+            public GetPropertiesHandler(Connection peer) : base(peer) { }
+
+            public override EOpRet OnStart()
+            {
+                m_player = ((GameApp)Peer.App).Players.FirstOrDefault(p => p.Entered && p.ItemId == Request.m_itemId);
+                Response.m_bSuccess = m_player != null;
+                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+            }
+
+            public override void OnEnd()
+            {
+                if (m_player != null)
+                {
+                    Peer.SendEvent(new ItemProperties((byte)EItemType.Avatar, m_player.ItemId, m_player.Revision, new Hashtable(m_player.Properties)));
+                }
+            }
+        }
+
+        private class TryPickUpHandler : SvBaseOperationHandler<TryPickUp.Request, TryPickUp.Response, Connection>
+        {
+            public TryPickUpHandler(Connection peer) : base(peer) { }
+
+            public override EOpRet OnStart()
+            {
+                Player player = Own(Peer, Request.m_itemId);
+                Response.m_bSuccess = player != null && ((GameApp)Peer.App).World.TryPickUp(player, Request.m_iSceneObjectId);
+                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+            }
+        }
+
+        private class CheatsDetectedHandler : SvBaseOperationHandler<Cl2Sv_CheatsDetected.Request, Cl2Sv_CheatsDetected.Response, Connection>
+        {
+            public CheatsDetectedHandler(Connection peer) : base(peer) { }
+
+            public override EOpRet OnStart()
+            {
+                Console.WriteLine("Game server: cheat " + (ECheatType)Request.m_cheatType + " by " + Request.m_itemId + " at (" + Request.m_fPosX + ", " + Request.m_fPosZ + ")");
+                ((GameApp)Peer.App).CheatReports.Add(Request.m_itemId + ":" + (ECheatType)Request.m_cheatType);
+                Response.m_bIsCorrect = true;
                 return EOpRet.SUCCESS;
             }
         }

@@ -244,6 +244,10 @@ namespace Core
                 this.OnItemAdded(game, item);
             }
             view.AttachTo(item);
+            if (item.IsMine && item.Type == MMO.Common.EItemType.Avatar)
+            {
+                item.StateChanged += (i, eNew, eOld) => { if (eNew == MMO.Common.EItemStates.Death) OnDeathLocalPlayer(); };
+            }
 
             if (userDataCreated && OnConnectPlayer != null)
             {

@@ -81,6 +81,7 @@ namespace UI.Battle
             Game.Instance.OnConnectPlayer += OnConnectPlayer;
             Game.Instance.OnGameRulesEvent += OnGameRulesEvent;
             StartCoroutine(UpdatePingTime());
+            StartCoroutine(UpdateFrameTime());
             Camera.main.depthTextureMode = DepthTextureMode.None;
         }
         void OnLocalPlayerDeath()
@@ -151,9 +152,8 @@ namespace UI.Battle
             // the mean per sample. Example: 120 samples totalling 9600 over 60 s give 9600*2/60 =
             // 320.
             float fAveragePing = (m_iAccumPing * 2f) / fBatleTime;
-            // Same 0.5 s sampling rule as ping. m_iAccumFps only grows while UpdateFrameTime runs;
-            // Start launches only UpdatePingTime, so unless that coroutine is started the FPS mean
-            // and minimum keep their initial values.
+            // Same 0.5 s sampling rule as ping: UpdateFrameTime, started with UpdatePingTime in
+            // Start, sums the fps samples and keeps their minimum.
             float fAverageFps = (m_iAccumFps * 2f) / fBatleTime;
             GoogleAnalytics.Client.SendEventHit("Battle", "Length", "Length", (int)fBatleTime, false);
             GoogleAnalytics.Client.SendEventHit("Battle", "AveragePing", "AveragePing", (int)fAveragePing, false);
