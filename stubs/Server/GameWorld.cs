@@ -22,8 +22,8 @@
 //   (kills, deaths; golds 10 a kill + 50 for the winners; xp 20 a kill + 10). A player entering
 //   gets the batch replication (id -1) of the scene objects and the CTF timer {"timer": seconds
 //   left} as event 1.
-// - The level: 1 CTF rules {spawnDelay 3}, 2 BonusGenerator (random bonus 0), 3 BonusGenerator
-//   (fixed bonus 0), 4 Destroyable of team 1 at (50, 0, 50) with 2 hp. A pick-up succeeds while the
+// - The level: 1 CTF rules {spawnDelay 3}, 2 BonusGenerator (bonus 3: alt_add_speed), 3
+//   BonusGenerator (fixed bonus 0: au_add_hp), 4 Destroyable of team 0 at (50, 0, 50) with 2 hp. A pick-up succeeds while the
 //   generator has its bonus: it is emptied (replicated) and the bonus's weapon becomes the
 //   picker's "$altweapon" or "$weapon" (by is_alt).
 using System;
@@ -286,9 +286,9 @@ namespace StandIn
             m_bullets.Clear();
             Objects.Clear();
             Objects[1] = new Hashtable { { "spawnDelay", 3f } };
-            Objects[2] = new Hashtable { { "bonusId", 0 }, { "fixedBonusId", -1 }, { "haveBonus", true } };
+            Objects[2] = new Hashtable { { "bonusId", 3 }, { "fixedBonusId", -1 }, { "haveBonus", true } };
             Objects[3] = new Hashtable { { "bonusId", 0 }, { "fixedBonusId", 0 }, { "haveBonus", true } };
-            Objects[4] = new Hashtable { { "hp", 2 }, { "hpMax", 2 }, { "teamId", 1 }, { "isDead", false } };
+            Objects[4] = new Hashtable { { "hp", 2 }, { "hpMax", 2 }, { "teamId", 0 }, { "isDead", false } };
             if (m_roundTimer != null)
             {
                 m_roundTimer.Dispose();
