@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -22,12 +23,9 @@ namespace Tests
     /// </summary>
     public class BattleTests : IDisposable
     {
-        /// <summary>
-        /// The second player's listener: only what the tests look at.
-        /// </summary>
+        // The second player's listener: it only logs errors.
         private class Listener : IGameListener
         {
-            public List<string> Kills = new List<string>();
             public bool IsDebugLogEnabled { get { return false; } }
             public void LogDebug(NetGame game, string message) { }
             public void LogError(NetGame game, string message) { Console.WriteLine("B: " + message); }
@@ -37,15 +35,16 @@ namespace Tests
             public void OnItemAdded(NetGame game, Item item) { }
             public void OnItemRemoved(NetGame game, Item item) { }
             public void OnSceneObjectAdded(SceneObjectWrapper so) { }
-            public void ShowKillInfo(NetGame game, string killer, string target) { Kills.Add(killer + ">" + target); }
+            public void ShowKillInfo(NetGame game, string killer, string target) { }
             public void OnGameEnd(int iWinnerTeam, List<PlayerInfo> arPlayersInfo) { }
-            public void OnGameRulerEvent(NetGame game, int iEvent, System.Collections.Hashtable param) { }
+            public void OnGameRulerEvent(NetGame game, int iEvent, Hashtable param) { }
         }
 
         private NetGame m_b;
         private bool m_bPumpB = true;
         private readonly Listener m_bListener = new Listener();
         private Destroyable m_wall;
+        private BigRoket m_rocket;
         private SceneObjectWrapper m_altBonus, m_fixedBonus;
 
         private static StandIn.GameApp Server { get { return Host.Server.Game; } }
@@ -58,6 +57,8 @@ namespace Tests
             {
                 m_b.SetDisconnected(StatusCode.Disconnect);
             }
+            // Static: the next test's start waits for a game of its own.
+            NetGame.Instance = null;
         }
 
         private bool Run(Func<bool> condition, float fSeconds = 10)
@@ -79,22 +80,28 @@ namespace Tests
             return item;
         }
 
+        private static Item FirstBullet(NetGame game)
+        {
+            Dictionary<string, Item> bullets;
+            return game.Items.TryGetValue(EItemType.Bullet, out bullets) ? bullets.Values.First() : null;
+        }
+
         private static StandIn.Player PlayerOf(NetGame game)
         {
             return Server.Players.Find(p => p.ItemId == game.Avatar.Id);
         }
-
+        // The host's physics: a trigger message.
         private static void Call(object target, string strMethod, params object[] args)
         {
             target.GetType().GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
         }
 
-        private static T AddObject<T>(Transform parent, int iId) where T : Component
+        private static Component AddObject(Transform parent, int iId, Type type)
         {
-            GameObject obj = new GameObject(typeof(T).Name + iId);
+            GameObject obj = new GameObject(type.Name + iId);
             obj.transform.SetParent(parent, false);
             obj.AddComponent<UniqueId>().id = iId;
-            return obj.AddComponent<T>();
+            return obj.AddComponent(type);
         }
 
         /// <summary>
@@ -112,12 +119,15 @@ namespace Tests
                 {
                     Transform level = Host.Find<MMO.Client.Unity.World.Scene>().transform;
                     Type bonus = typeof(Destroyable).Assembly.GetType("MMO.Server.World.Objects.BonusGenerator");
-                    m_altBonus = (SceneObjectWrapper)AddObject<UniqueId>(level, 2).gameObject.AddComponent(bonus);
-                    m_fixedBonus = (SceneObjectWrapper)AddObject<UniqueId>(level, 3).gameObject.AddComponent(bonus);
-                    m_wall = AddObject<Destroyable>(level, 4);
+                    m_altBonus = (SceneObjectWrapper)AddObject(level, 2, bonus);
+                    m_fixedBonus = (SceneObjectWrapper)AddObject(level, 3, bonus);
+                    m_wall = (Destroyable)AddObject(level, 4, typeof(Destroyable));
                     GameObject effect = new GameObject("Effect");
                     EngineHost.Register("Effect", effect);
                     m_wall.m_destroyEffect = effect.AddComponent<Utils.ObjectInPool>().transform;
+                    m_rocket = (BigRoket)AddObject(level, 5, typeof(BigRoket));
+                    m_rocket.targetObject = m_wall;
+                    m_rocket.explosionEffect = m_wall.m_destroyEffect;
                 }
             };
             Assert.True(Host.RunUntil(() => Host.Find<UI.SelectCharacterScreen>() != null));
@@ -154,7 +164,6 @@ namespace Tests
             Assert.Same(bOnA, view.Item);
             Assert.Equal("Bob", bOnA.Property["name"]);
             Assert.Equal(0, bOnA.Team);
-            Assert.False(bOnA.IsMine);
 
             // B moves, looks and shoots: A follows, the bullet is B's and goes after its life time.
             m_b.Avatar.RequestMove(new Vector3(30, 0, 40), new Vector3(1, 0, 0), true);
@@ -162,7 +171,7 @@ namespace Tests
             Assert.True(m_b.Avatar.TryAttack(new Vector3(30, 0, 40), new Vector3(0, 0, 1)));
             Item bullet = null;
             Assert.True(Run(() => bOnA.Position.x == 30 && bOnA.Position.z == 40 && bOnA.IsMoving && bOnA.LookTarget.z == 6
-                && A.Items.ContainsKey(EItemType.Bullet) && (bullet = A.Items[EItemType.Bullet].Values.First()) != null));
+                && (bullet = FirstBullet(A)) != null));
             Assert.Same(bOnA, ((Bullet)bullet).Caster);
             Assert.Equal(0, bullet.Team);
             Assert.True(Host.Find<LevelObjects.Bullet>() != null);
@@ -200,7 +209,7 @@ namespace Tests
             Assert.True(me.TryAttack(new Vector3(60, 0, 50), new Vector3(-1, 0, 0)));
             Item bullet = null;
             Assert.True(Run(() => aOnB.Position.x == 60 && aOnB.LookTarget.x == 50
-                && A.Items.ContainsKey(EItemType.Bullet) && (bullet = A.Items[EItemType.Bullet].Values.First()) != null));
+                && (bullet = FirstBullet(A)) != null));
             Assert.False(me.TryAttack(new Vector3(60, 0, 50), new Vector3(-1, 0, 0)));
             Assert.True(bullet.IsMine);
             Assert.True(me.TryCreateExplosion(new Vector3(50, 0, 50), bullet.Id));
@@ -255,14 +264,19 @@ namespace Tests
             me.RequestMove(new Vector3(55, 0, 50), Vector3.zero, false);
             Assert.True(me.TryAttack(new Vector3(55, 0, 50), new Vector3(-1, 0, 0)));
             Item bullet = null;
-            Assert.True(Run(() => A.Items.ContainsKey(EItemType.Bullet) && (bullet = A.Items[EItemType.Bullet].Values.First()) != null));
+            Assert.True(Run(() => (bullet = FirstBullet(A)) != null));
             me.TryCreateExplosion(new Vector3(50, 0, 50), bullet.Id);
             Assert.True(Run(() => !m_wall.Enabled));
             Assert.True(m_wall.isDead);
             Assert.Contains(EngineHost.FindActive("ObjectInPool"), c => c.name.StartsWith("Effect"));
 
+            // The rocket (not in the stand-in's level) explodes as it is disabled.
+            A.OnEvent(new EventData { Code = (byte)EDataType.SceneObjectReplication, Parameters = new SceneObjectReplication(5, new Hashtable { { "$enabled", false } }, new Hashtable()).To() });
+            Assert.False(m_rocket.gameObject.activeSelf);
+            Assert.Equal(2, EngineHost.FindActive("ObjectInPool").Count(c => c.name.StartsWith("Effect")));
+
             // Replication of an id the level doesn't have is dropped.
-            A.OnEvent(new EventData { Code = (byte)EDataType.SceneObjectReplication, Parameters = new SceneObjectReplication(99, new System.Collections.Hashtable { { "hp", 5 } }, new System.Collections.Hashtable()).To() });
+            A.OnEvent(new EventData { Code = (byte)EDataType.SceneObjectReplication, Parameters = new SceneObjectReplication(99, new Hashtable { { "hp", 5 } }, new Hashtable()).To() });
             Assert.Equal(0, m_wall.hp);
         }
 

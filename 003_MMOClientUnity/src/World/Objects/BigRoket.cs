@@ -31,15 +31,14 @@ namespace MMO.Client.Unity.World.Objects
 
 
         /// <summary>
-        /// Disabling spawns an explosion that removes itself after 10 seconds and resets the rocket
+        /// Disabling spawns a pooled explosion, back in the pool after 10 seconds, and resets the rocket
         /// to its launch point. Enabling restarts the flight timer.
         /// </summary>
         protected override void OnEnabledChanged()
         {
             if (!Enabled)
             {
-                var component = Instantiate(explosionEffect, transform.position, Quaternion.identity) as Transform;
-                Destroy(component.gameObject, 10.0f);
+                NetGame.Instance.PoolObjectsFactory.SpawnEffect(explosionEffect, transform.position, Quaternion.identity, 10.0f);
 
                 gameObject.SetActive(false);
                 transform.position = m_vStartPosition;
