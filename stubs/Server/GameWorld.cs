@@ -332,7 +332,10 @@ namespace StandIn
                 return;
             }
             m_bEnded = true;
-            m_roundTimer.Dispose();
+            if (m_roundTimer != null)
+            {
+                m_roundTimer.Dispose();
+            }
 
             Func<int, int> teamKills = t => m_app.Players.Where(p => p.Data.m_teamId == t).Sum(p => p.Kills);
             int iWinner = teamKills(0) > teamKills(1) ? 0 : teamKills(1) > teamKills(0) ? 1 : -1;

@@ -31,8 +31,8 @@ namespace MMO.Client.Unity.World.Objects
 
 
         /// <summary>
-        /// Disabling spawns a pooled explosion, back in the pool after 10 seconds, and resets the rocket
-        /// to its launch point. Enabling restarts the flight timer.
+        /// Disabling spawns a pooled explosion (back in the pool after 10 seconds) and resets the
+        /// rocket to its launch point. Enabling restarts the flight timer.
         /// </summary>
         protected override void OnEnabledChanged()
         {
