@@ -65,6 +65,10 @@ namespace Example
             {
                 Wire(component, scene, 0);
             }
+            if (strName == StandIn.Reception.LevelName)
+            {
+                BuildHud(scene);
+            }
             if (strName == "SelectCharacter")
             {
                 BuildGarageList(scene);
@@ -74,17 +78,69 @@ namespace Example
         }
 
         /// <summary>
-        /// The level's camera, and its rules object under the scene as a scene object.
+        /// The level's camera, and the scene objects of the server stand-in's world under the
+        /// scene: 1 the CTF rules, 2 and 3 bonus generators, 4 a wall, 5 a rocket aimed at it.
         /// </summary>
         private static void BuildLevel(GameObject root, List<Component> scene)
         {
             scene[0].gameObject.tag = "MainCamera";
             MMO.Client.Unity.World.Scene level = (MMO.Client.Unity.World.Scene)scene[1];
-            GameObject rules = new GameObject("CTF");
-            rules.transform.SetParent(level.transform, false);
-            rules.AddComponent<MMO.Client.Unity.World.Objects.UniqueId>().id = 1;
-            level.m_rules = rules.AddComponent<MMO.Client.Unity.World.Rules.CTF>();
-            scene.Add(level.m_rules);
+            level.m_rules = SceneObject<MMO.Client.Unity.World.Rules.CTF>(level, 1, scene);
+            Type bonus = typeof(MMO.Client.Unity.World.Objects.Destroyable).Assembly.GetType("MMO.Server.World.Objects.BonusGenerator");
+            for (int iId = 2; iId <= 3; iId++)
+            {
+                // A generator shows one view for each bonus it may hold.
+                Component generator = SceneObject<Component>(level, iId, scene, bonus);
+                Transform[] views = new Transform[StaticData.Bonuses.BonusDb.m_bonuses.Count];
+                for (int i = 0; i < views.Length; i++)
+                {
+                    views[i] = Placeholder<Transform>("Bonus_" + i, generator.transform, scene);
+                }
+                bonus.GetField("m_types").SetValue(generator, views);
+            }
+            MMO.Client.Unity.World.Objects.Destroyable wall = SceneObject<MMO.Client.Unity.World.Objects.Destroyable>(level, 4, scene);
+            MMO.Client.Unity.World.Objects.BigRoket rocket = SceneObject<MMO.Client.Unity.World.Objects.BigRoket>(level, 5, scene);
+            rocket.targetObject = wall;
+
+            GameObject effect = new GameObject("Effect");
+            EngineHost.Register("Effect", effect);
+            wall.m_destroyEffect = effect.AddComponent<Utils.ObjectInPool>().transform;
+            rocket.explosionEffect = wall.m_destroyEffect;
+        }
+
+        private static T SceneObject<T>(MMO.Client.Unity.World.Scene level, int iId, List<Component> scene, Type type = null) where T : Component
+        {
+            type = type ?? typeof(T);
+            GameObject obj = new GameObject(type.Name + iId);
+            obj.transform.SetParent(level.transform, false);
+            obj.AddComponent<MMO.Client.Unity.World.Objects.UniqueId>().id = iId;
+            T component = (T)obj.AddComponent(type);
+            scene.Add(component);
+            return component;
+        }
+
+        /// <summary>
+        /// The HUD's lists: the team list's two states and one text for each team, the minimap's
+        /// map (the world's 10 x 10 tiles of 10), a marker for each tile type and one layer.
+        /// </summary>
+        private static void BuildHud(List<Component> scene)
+        {
+            UI.Battle.BattleUi ui = (UI.Battle.BattleUi)scene.Find(c => c is UI.Battle.BattleUi);
+            ui.m_teamListStates = new[] { Placeholder<Transform>("Open", ui.transform, scene), Placeholder<Transform>("Closed", ui.transform, scene) };
+            ui.m_teamListDlg.m_arTeamLists = new[] { Placeholder<UnityEngine.UI.Text>("Team0", ui.m_teamListDlg.transform, scene),
+                Placeholder<UnityEngine.UI.Text>("Team1", ui.m_teamListDlg.transform, scene) };
+
+            Rules.GameRules rules = (Rules.GameRules)scene.Find(c => c is Rules.GameRules);
+            rules.m_map = new GameData.Map { cellSize = 10, width = 10, height = 10 };
+            List<RectTransform> markers = new List<RectTransform>();
+            foreach (string strType in Enum.GetNames(typeof(UI.MiniMap.ETileType)))
+            {
+                GameObject marker = new GameObject(strType);
+                EngineHost.Register(strType, marker);
+                markers.Add(marker.AddComponent<RectTransform>());
+            }
+            rules.m_miniMap.m_arPrefabs = markers.ToArray();
+            rules.m_miniMap.m_layers = new[] { Placeholder<RectTransform>("Layer", rules.m_miniMap.transform, scene) };
         }
 
         /// <summary>
@@ -123,7 +179,7 @@ namespace Example
         {
             GameObject obj = new GameObject(strName);
             obj.transform.SetParent(parent, false);
-            T component = obj.AddComponent<T>();
+            T component = typeof(T) == typeof(Transform) ? (T)(Component)obj.transform : obj.AddComponent<T>();
             Wire(component, scene, 1);
             return component;
         }

@@ -96,12 +96,10 @@ namespace Tests
             target.GetType().GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
         }
 
-        private static Component AddObject(Transform parent, int iId, Type type)
+        // The level's scene object of that name (example/Scenes.cs builds them).
+        private static T LevelObject<T>(string strName) where T : Component
         {
-            GameObject obj = new GameObject(type.Name + iId);
-            obj.transform.SetParent(parent, false);
-            obj.AddComponent<UniqueId>().id = iId;
-            return obj.AddComponent(type);
+            return (T)Host.Find<MMO.Client.Unity.World.Scene>().transform.Find(strName).GetComponent(typeof(T));
         }
 
         /// <summary>
@@ -111,25 +109,6 @@ namespace Tests
         private void StartBattle()
         {
             Host.Start();
-            Action<string> build = EngineHost.LoadScene;
-            EngineHost.LoadScene = strName =>
-            {
-                build(strName);
-                if (strName == StandIn.Reception.LevelName)
-                {
-                    Transform level = Host.Find<MMO.Client.Unity.World.Scene>().transform;
-                    Type bonus = typeof(Destroyable).Assembly.GetType("MMO.Server.World.Objects.BonusGenerator");
-                    m_altBonus = (SceneObjectWrapper)AddObject(level, 2, bonus);
-                    m_fixedBonus = (SceneObjectWrapper)AddObject(level, 3, bonus);
-                    m_wall = (Destroyable)AddObject(level, 4, typeof(Destroyable));
-                    GameObject effect = new GameObject("Effect");
-                    EngineHost.Register("Effect", effect);
-                    m_wall.m_destroyEffect = effect.AddComponent<Utils.ObjectInPool>().transform;
-                    m_rocket = (BigRoket)AddObject(level, 5, typeof(BigRoket));
-                    m_rocket.targetObject = m_wall;
-                    m_rocket.explosionEffect = m_wall.m_destroyEffect;
-                }
-            };
             Assert.True(Host.RunUntil(() => Host.Find<UI.SelectCharacterScreen>() != null));
 
             StandIn.Account account;
@@ -151,6 +130,11 @@ namespace Tests
             Assert.True(Run(() => m_b.Avatar != null));
 
             Host.Find<UI.SelectCharacterScreen>().OnPressStartBtn();
+            Assert.True(Run(() => Host.Find<MMO.Client.Unity.World.Scene>() != null));
+            m_altBonus = LevelObject<SceneObjectWrapper>("BonusGenerator2");
+            m_fixedBonus = LevelObject<SceneObjectWrapper>("BonusGenerator3");
+            m_wall = LevelObject<Destroyable>("Destroyable4");
+            m_rocket = LevelObject<BigRoket>("BigRoket5");
             Assert.True(Run(() => A != null && A.Avatar != null && ItemOf(A, m_b) != null && ItemOf(A, m_b).IsVisible
                 && ItemOf(m_b, A) != null && A.Avatar.Team == 1 && m_wall.hp == 2));
         }
@@ -336,9 +320,7 @@ namespace Tests
         {
             StartBattle();
             UI.Battle.BattleUi ui = Host.Find<UI.Battle.BattleUi>();
-            ui.m_teamListStates = new[] { new GameObject("Open").transform, new GameObject("Closed").transform };
             ui.m_teamListDlg.gameObject.SetActive(false);
-            ui.m_teamListDlg.m_arTeamLists = new[] { new GameObject("Team0").AddComponent<UnityEngine.UI.Text>(), new GameObject("Team1").AddComponent<UnityEngine.UI.Text>() };
             Assert.True(Run(() => ui.m_textPing.text != null && ui.m_textPing.text.StartsWith("Ping: ")));
             Assert.StartsWith("9:5", ui.m_textRoundTime.text);
 
@@ -367,9 +349,6 @@ namespace Tests
         {
             StartBattle();
             Rules.GameRules rules = Core.Game.Instance.Rules;
-            rules.m_map = new GameData.Map { cellSize = 10, width = 10, height = 10 };
-            rules.m_miniMap.m_arPrefabs = new[] { new GameObject("Marker").AddComponent<RectTransform>() };
-            rules.m_miniMap.m_layers = new[] { new GameObject("Layer").AddComponent<RectTransform>() };
             UI.MiniMap.SimpleElement element = new GameObject("Element").AddComponent<UI.MiniMap.SimpleElement>();
             element.transform.position = new Vector3(15, 0, 25);
             Run(() => rules.m_miniMap.m_layers[0].childCount == 1);
