@@ -191,10 +191,12 @@ namespace Tests
             // Base weapon: unlimited ammo, cooldown 0.7 s; the explosion at the wall hits it.
             Assert.Equal(1, me.CurrWeapon.Id);
             Assert.True(me.TryAttack(new Vector3(60, 0, 50), new Vector3(-1, 0, 0)));
+            // The answer restarts the cooldown: a shot right after it is refused.
+            Assert.True(Run(() => me.CurrWeapon.CooldownProgress < 1));
+            Assert.False(me.TryAttack(new Vector3(60, 0, 50), new Vector3(-1, 0, 0)));
             Item bullet = null;
             Assert.True(Run(() => aOnB.Position.x == 60 && aOnB.LookTarget.x == 50
                 && (bullet = FirstBullet(A)) != null));
-            Assert.False(me.TryAttack(new Vector3(60, 0, 50), new Vector3(-1, 0, 0)));
             Assert.True(bullet.IsMine);
             Assert.True(me.TryCreateExplosion(new Vector3(50, 0, 50), bullet.Id));
             Assert.True(Run(() => bullet.IsDestroyed && m_wall.hp == 1));
@@ -254,7 +256,7 @@ namespace Tests
             Assert.True(m_wall.isDead);
             Assert.Contains(EngineHost.FindActive("ObjectInPool"), c => c.name.StartsWith("Effect"));
 
-            // The rocket (not in the stand-in's level) explodes as it is disabled.
+            // The rocket explodes as it is disabled.
             A.OnEvent(new EventData { Code = (byte)EDataType.SceneObjectReplication, Parameters = new SceneObjectReplication(5, new Hashtable { { "$enabled", false } }, new Hashtable()).To() });
             Assert.False(m_rocket.gameObject.activeSelf);
             Assert.Equal(2, EngineHost.FindActive("ObjectInPool").Count(c => c.name.StartsWith("Effect")));

@@ -31,14 +31,15 @@ namespace MMO.Client.Unity.World.Objects
 
 
         /// <summary>
-        /// Disabling spawns a pooled explosion (back in the pool after 10 seconds) and resets the
-        /// rocket to its launch point. Enabling restarts the flight timer.
+        /// Disabling spawns an explosion that removes itself after 10 seconds and resets the rocket
+        /// to its launch point. Enabling restarts the flight timer.
         /// </summary>
         protected override void OnEnabledChanged()
         {
             if (!Enabled)
             {
-                NetGame.Instance.PoolObjectsFactory.SpawnEffect(explosionEffect, transform.position, Quaternion.identity, 10.0f);
+                var component = Instantiate(explosionEffect, transform.position, Quaternion.identity) as Transform;
+                Destroy(component.gameObject, 10.0f);
 
                 gameObject.SetActive(false);
                 transform.position = m_vStartPosition;
