@@ -105,6 +105,7 @@ namespace Example
             GameObject effect = new GameObject("Effect");
             EngineHost.Register("Effect", effect);
             wall.m_destroyEffect = effect.AddComponent<Utils.ObjectInPool>().transform;
+            wall.m_damageEffect = wall.m_destroyEffect;
             rocket.explosionEffect = wall.m_destroyEffect;
         }
 

@@ -129,6 +129,8 @@ namespace Tests
             MMO.Client.Unity.Operations.EnterToWorld.SendRequest(m_b, account.Id, account.Token, null);
             Assert.True(Run(() => m_b.Avatar != null));
 
+            // Signed in to the game service, as the achievements button does.
+            Host.Find<UI.SelectCharacterScreen>().OnPressShowAchievements();
             Host.Find<UI.SelectCharacterScreen>().OnPressStartBtn();
             Assert.True(Run(() => Host.Find<MMO.Client.Unity.World.Scene>() != null));
             m_altBonus = LevelObject<SceneObjectWrapper>("BonusGenerator2");
@@ -287,17 +289,21 @@ namespace Tests
 
             // B's client stays out from here: it has no level to end.
             m_bPumpB = false;
-            // Ten kills in a row: the count reaches the achievement's; the game service is never
-            // signed in, so nothing is unlocked. The tenth kill also wins the round for team 1.
-            lock (StandIn.Server.Sync)
+            // Ten kills in a row: the tenth, signed in since the start, unlocks the achievement. It
+            // also wins the round for team 1.
+            string printed = ScreenTests.Printed(() =>
             {
-                for (int i = 0; i < 10; i++)
+                lock (StandIn.Server.Sync)
                 {
-                    Server.World.Kill(PlayerOf(A), PlayerOf(m_b));
+                    for (int i = 0; i < 10; i++)
+                    {
+                        Server.World.Kill(PlayerOf(A), PlayerOf(m_b));
+                    }
                 }
-            }
-            Assert.True(Run(() => Host.Find<UI.Battle.GameFinalDlg>() != null));
+            }, () => Host.Find<UI.Battle.GameFinalDlg>() != null);
+            Assert.NotNull(Host.Find<UI.Battle.GameFinalDlg>());
             Assert.Equal(10, killCount.GetValue(game));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(printed, "UnlockAchievement god_of_war"));
             Assert.Equal(Rc.Instance.UserName + ">Bob", feed.Last());
             Assert.Equal(iGolds + 150, Rc.Instance.Golds);
             Assert.Equal(iXp + 210, Rc.Instance.Xp);
@@ -325,6 +331,9 @@ namespace Tests
             ui.m_teamListDlg.gameObject.SetActive(false);
             Assert.True(Run(() => ui.m_textPing.text != null && ui.m_textPing.text.StartsWith("Ping: ")));
             Assert.StartsWith("9:5", ui.m_textRoundTime.text);
+            // The round clock runs on.
+            string strRoundTime = ui.m_textRoundTime.text;
+            Assert.True(Run(() => ui.m_textRoundTime.text != strRoundTime));
 
             ui.OnShowCommandsInfoDlg();
             Assert.Equal("Bob 0/0\n", ui.m_teamListDlg.m_arTeamLists[0].text);
@@ -344,6 +353,10 @@ namespace Tests
             // The fps sampling runs with the ping's: its sum has grown past the first sample.
             int iFirst = (int)(1f / Host.FrameTime);
             Assert.True((int)typeof(UI.Battle.BattleUi).GetField("m_iAccumFps", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui) > iFirst);
+            // The statistics: the mean of the samples at a steady frame rate.
+            string printed = ScreenTests.Printed(() => ui.DumpStats());
+            int iAverageFps = int.Parse(System.Text.RegularExpressions.Regex.Match(printed, @"AverageFps/AverageFps (\d+)").Groups[1].Value);
+            Assert.InRange(iAverageFps, iFirst, iFirst * 1.3);
         }
 
         [Fact]

@@ -366,8 +366,14 @@ namespace Tests
             Assert.Null(Rc.Instance.SalesInfo);
             OnServer(a => a.Created = DateTime.UtcNow.AddDays(-2));
             Reseption.RcClient.Instance.Disconnect();
+            // The next reception's listener hears the sale.
+            string strSaleToken = null;
+            int iSaleVehicle = 0;
+            Reseption.RcClient.Instance.Rc.OnStartSales = (strToken, iVehicle) => { strSaleToken = strToken; iSaleVehicle = iVehicle; };
             Assert.True(Run(() => Rc.Instance.SalesInfo != null));
             Assert.Equal(6, Rc.Instance.SalesInfo.vehicleId);
+            Assert.Equal(Rc.Instance.SalesInfo.token, strSaleToken);
+            Assert.Equal(6, iSaleVehicle);
 
             Rc.Instance.TryBuyVehicle(6, "", "", Rc.Instance.SalesInfo.token);
             Assert.True(Run(() => Rc.Instance.Items.Count == 2));

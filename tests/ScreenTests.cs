@@ -12,8 +12,9 @@ using Example;
 namespace Tests
 {
     /// <summary>
-    /// U1-U4: the "SelectCharacter" scene as the example builds it after the login. Each test
-    /// logs in and takes the scene before its Start has run, so it can set the account first.
+    /// U1-U4, U7: the "SelectCharacter" scene as the example builds it after the login, and the
+    /// settings applied at the start. Each test logs in and takes the scene before its Start has
+    /// run, so it can set the account first.
     /// </summary>
     public class ScreenTests : IDisposable
     {
@@ -39,7 +40,7 @@ namespace Tests
         /// <summary>
         /// Runs the action and returns what it and the following frames printed.
         /// </summary>
-        private static string Printed(Action action, Func<bool> until = null)
+        internal static string Printed(Action action, Func<bool> until = null)
         {
             TextWriter console = Console.Out;
             StringWriter printed = new StringWriter();
@@ -271,10 +272,39 @@ namespace Tests
                 + "%20%2F%20Crash%20report&body=a%2Bb%20FROM%3A", strMail);
             Assert.DoesNotContain("+", strMail);
         }
+
+        [Fact]
+        public void RenderQualityAndSoundFollowPlayerPrefs()
+        {
+            // Stored before the start: the start applies them.
+            Host.Start();
+            PlayerPrefs.SetInt(Core.GameSettings.PlayerPrefs_RenderQuality, 2);
+            PlayerPrefs.SetInt(Core.GameSettings.PlayerPrefs_Sound, 1);
+            Host.Frame();
+            Assert.Equal(2, QualitySettings.GetQualityLevel());
+            Assert.Equal(0f, AudioListener.volume);
+            Assert.True(AudioListener.pause);
+
+            CameraQualityCheck check = ComponentTests.Build<CameraQualityCheck>();
+            check.m_projector = new GameObject("m_projector").transform;
+            check.m_projector.SetParent(check.transform, false);
+            check.gameObject.SetActive(true);
+            Host.Frame();
+            Assert.False(check.m_projector.gameObject.activeSelf);
+
+            PlayerPrefs.SetInt(Core.GameSettings.PlayerPrefs_RenderQuality, 1);
+            check.UpdateQuality();
+            Assert.True(check.m_projector.gameObject.activeSelf);
+
+            PlayerPrefs.SetInt(Core.GameSettings.PlayerPrefs_Sound, 0);
+            Core.GameSettings.ApplySound();
+            Assert.Equal(1f, AudioListener.volume);
+            Assert.False(AudioListener.pause);
+        }
     }
 
     /// <summary>
-    /// U5-U8: components built from placeholders in the test (no login), settings and texts.
+    /// U5, U6, U8: components built from placeholders in the test (no login), and texts.
     /// </summary>
     public class ComponentTests
     {
@@ -283,7 +313,7 @@ namespace Tests
             EngineHost.Reset();
         }
 
-        private static T Build<T>(params Type[] before) where T : Component
+        internal static T Build<T>(params Type[] before) where T : Component
         {
             GameObject obj = new GameObject(typeof(T).Name);
             obj.SetActive(false);
@@ -328,32 +358,6 @@ namespace Tests
 
             thimble.OnMouseDown();
             Assert.Equal(1, iClicks);
-        }
-
-        [Fact]
-        public void RenderQualityAndSoundFollowPlayerPrefs()
-        {
-            CameraQualityCheck check = Build<CameraQualityCheck>();
-            check.m_projector = new GameObject("m_projector").transform;
-            check.m_projector.SetParent(check.transform, false);
-            check.gameObject.SetActive(true);
-            Host.Frame();
-            Assert.True(check.m_projector.gameObject.activeSelf);
-
-            PlayerPrefs.SetInt(Core.GameSettings.PlayerPrefs_RenderQuality, 2);
-            PlayerPrefs.SetInt(Core.GameSettings.PlayerPrefs_Sound, 1);
-            check.UpdateQuality();
-            Core.GameSettings.ApplyRenderQuality();
-            Core.GameSettings.ApplySound();
-            Assert.False(check.m_projector.gameObject.activeSelf);
-            Assert.Equal(2, QualitySettings.GetQualityLevel());
-            Assert.Equal(0f, AudioListener.volume);
-            Assert.True(AudioListener.pause);
-
-            PlayerPrefs.SetInt(Core.GameSettings.PlayerPrefs_Sound, 0);
-            Core.GameSettings.ApplySound();
-            Assert.Equal(1f, AudioListener.volume);
-            Assert.False(AudioListener.pause);
         }
 
         [Fact]

@@ -51,6 +51,14 @@ namespace Tests
             Assert.Equal(10f, game.Avatar.Position.x);
             Assert.True(Host.RunUntil(() => Core.Game.Instance.Rules.LocalPlayer != null));
             Assert.Same(game.Avatar, Core.Game.Instance.Rules.LocalPlayer.Item);
+
+            // A wrong token is refused: the client's fault path runs and nothing changes.
+            MMO.Common.EOpRet? ret = null;
+            MMO.Client.Unity.Operations.EnterToWorld.SendRequest(game, Rc.Instance.AccountId, "wrong", (handler, result) => ret = result);
+            Assert.True(Host.RunUntil(() => ret != null));
+            Assert.Equal(MMO.Common.EOpRet.FAULED, ret.Value);
+            Assert.Equal("avatar" + Rc.Instance.AccountId, game.Avatar.Id);
+            Assert.Equal(StandIn.Reception.LevelName, game.WorldData.Name);
         }
     
         [Fact]
@@ -95,6 +103,16 @@ namespace Tests
             Core.Game.Instance.Init(new Core.GameSettings { ServerAddress = "127.0.0.1:1" });
 
             Assert.True(Host.RunUntil(() => connected != null));
+            Assert.False(connected.Value);
+            Assert.Equal(MMO.Client.Unity.GameStates.GameState.Disconnected, Core.Game.Instance.State);
+
+            // A game server that accepts and never answers: the timeout ends the same way.
+            System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            connected = null;
+            Core.Game.Instance.Init(new Core.GameSettings { ServerAddress = "127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port });
+            Assert.True(Host.RunUntil(() => connected != null, 16));
+            silent.Stop();
             Assert.False(connected.Value);
             Assert.Equal(MMO.Client.Unity.GameStates.GameState.Disconnected, Core.Game.Instance.State);
         }

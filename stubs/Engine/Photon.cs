@@ -506,6 +506,8 @@ namespace ExitGames.Client.Photon
                 if (m_client != null && m_waitingSince >= 0 && now - m_waitingSince > DisconnectTimeout)
                 {
                     Drop(StatusCode.TimeoutDisconnect);
+                    // As Photon does, a timeout is followed by Disconnect.
+                    m_incoming.Enqueue(StatusCode.Disconnect);
                 }
                 else if (m_bConnected && now - m_lastPing >= PingInterval)
                 {

@@ -3,8 +3,8 @@
 // namespaces the files import (UnionAssets.FLE, UM_Example, UM_ExampleScene).
 // No store, ad network, game service or analytics is reached: the store is connected but unpaid
 // (it holds no purchase unless a test adds one, and every purchase flow fails), ads are never
-// ready, the game service stays signed out, and sign-in, share and analytics calls only print
-// what they were asked.
+// ready, the game service signs in when asked to connect (it holds the sign-in, nothing else),
+// and achievement, share and analytics calls only print what they were asked.
 using System;
 using System.Collections.Generic;
 
@@ -153,17 +153,15 @@ public class GoogleProductTemplate
     public string SKU;
 }
 
-// Stands in for Ultimate Mobile's game service (sign-in, achievements): stays signed out.
+// Stands in for Ultimate Mobile's game service (sign-in, achievements): Connect signs in.
 public class UM_GameServiceManager : SA_Singleton<UM_GameServiceManager>
 {
-    public bool IsConnected
-    {
-        get { return false; }
-    }
+    public bool IsConnected { get; private set; }
 
     public void Connect()
     {
-        Console.WriteLine("UM_GameServiceManager.Connect: no game service, stays signed out");
+        IsConnected = true;
+        Console.WriteLine("UM_GameServiceManager.Connect: signed in");
     }
 
     public void ShowAchievementsUI()

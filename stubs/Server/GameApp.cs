@@ -204,7 +204,8 @@ namespace StandIn
                 Player player = Own(Peer, Request.m_itemId);
                 Response.m_bSuccess = player != null && ((GameApp)Peer.App).World.TryAttack(player, Request.m_iWeaponId,
                     new[] { Request.m_fSpawnPosX, Request.m_fSpawnPosY, Request.m_fSpawnPosZ });
-                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+                // The client reads the refusal from m_bSuccess.
+                return EOpRet.SUCCESS;
             }
         }
 
@@ -217,7 +218,8 @@ namespace StandIn
                 Player player = Own(Peer, Request.m_itemId);
                 Response.m_itemId = Request.m_bulletItemId;
                 Response.m_bSuccess = player != null && ((GameApp)Peer.App).World.Explode(player, Request.m_bulletItemId, Request.m_fPosX, Request.m_fPosZ);
-                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+                // The client reads the refusal from m_bSuccess.
+                return EOpRet.SUCCESS;
             }
         }
 
@@ -251,7 +253,8 @@ namespace StandIn
             {
                 Player player = Own(Peer, Request.m_itemId);
                 Response.m_bSuccess = player != null && ((GameApp)Peer.App).World.TryPickUp(player, Request.m_iSceneObjectId);
-                return Response.m_bSuccess ? EOpRet.SUCCESS : EOpRet.FAULED;
+                // The client reads the refusal from m_bSuccess.
+                return EOpRet.SUCCESS;
             }
         }
 

@@ -21,7 +21,7 @@
 //   -1 on a tie): GameEnd to every entered player, over every player handed over by the reception
 //   (kills, deaths; golds 10 a kill + 50 for the winners; xp 20 a kill + 10). A player entering
 //   gets the batch replication (id -1) of the scene objects and the CTF timer {"timer": seconds
-//   left} as event 1.
+//   left} as event 1; while the round runs, every entered player gets that timer once a second.
 // - The level: 1 CTF rules {spawnDelay 3}, 2 BonusGenerator (bonus 3: alt_add_speed), 3
 //   BonusGenerator (fixed bonus 0: au_add_hp), 4 Destroyable of team 0 at (50, 0, 50) with 2 hp. A pick-up succeeds while the
 //   generator has its bonus: it is emptied (replicated) and the bonus's weapon becomes the
@@ -133,7 +133,12 @@ namespace StandIn
                 other.Connection.SendEvent(Subscribed(player));
             }
             player.Connection.SendEvent(new SceneObjectReplication(-1, new Hashtable(), new Hashtable(Objects.ToDictionary(o => o.Key, o => (object)new Hashtable(o.Value)))));
-            player.Connection.SendEvent(new SceneObjectEvent(1, 1, new Hashtable { { "timer", (double)Math.Max(0, RoundSeconds - (DateTime.UtcNow - m_roundStart).TotalSeconds) } }));
+            player.Connection.SendEvent(TimerEvent());
+        }
+
+        private SceneObjectEvent TimerEvent()
+        {
+            return new SceneObjectEvent(1, 1, new Hashtable { { "timer", (double)Math.Max(0, RoundSeconds - (DateTime.UtcNow - m_roundStart).TotalSeconds) } });
         }
 
         public void Leave(Player player)
@@ -293,13 +298,25 @@ namespace StandIn
             {
                 m_roundTimer.Dispose();
             }
+            // Once a second: the time left to every entered player, or the end of the round.
             m_roundTimer = new Timer(_ =>
             {
                 lock (Server.Sync)
                 {
-                    EndRound();
+                    if (m_bEnded)
+                    {
+                        return;
+                    }
+                    if ((DateTime.UtcNow - m_roundStart).TotalSeconds >= RoundSeconds)
+                    {
+                        EndRound();
+                    }
+                    else
+                    {
+                        SendAll(TimerEvent());
+                    }
                 }
-            }, null, (int)(RoundSeconds * 1000), Timeout.Infinite);
+            }, null, 1000, 1000);
         }
 
         /// <summary>

@@ -185,7 +185,11 @@ namespace StandIn
             if (Handlers.TryGetValue((EType)request.Code, out create))
             {
                 handler = create(connection);
-                handler.Start(request.Parameters);
+                // A refusal (FAULED) comes back with a non-Ok return code.
+                if (handler.Start(request.Parameters) == EOpRet.FAULED)
+                {
+                    response.ReturnCode = 1;
+                }
                 response.Parameters = handler.GetResponse().To();
             }
             else

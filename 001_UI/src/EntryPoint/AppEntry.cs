@@ -18,6 +18,8 @@ namespace EntryPoint
             {
                 s_appEntry = this;
             }
+            Core.GameSettings.ApplyRenderQuality();
+            Core.GameSettings.ApplySound();
 
             // Reading Instance loads or creates the Game singleton before the timers begin calling
             // it.

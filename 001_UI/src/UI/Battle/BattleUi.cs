@@ -148,13 +148,13 @@ namespace UI.Battle
             // If the match ends in the same frame as Start, this is 0 and the averages divide by
             // zero.
             float fBatleTime = Time.time - m_fStartBattleTime;
-            // Ping is sampled every 0.5 s, so the sum times 2 divided by the seconds elapsed gives
-            // the mean per sample. Example: 120 samples totalling 9600 over 60 s give 9600*2/60 =
-            // 320.
-            float fAveragePing = (m_iAccumPing * 2f) / fBatleTime;
+            // Ping is sampled every 0.5 s, so the sum divided by twice the seconds elapsed gives
+            // the mean per sample. Example: 120 samples totalling 9600 over 60 s give 9600/(60*2) =
+            // 80.
+            float fAveragePing = m_iAccumPing / (fBatleTime * 2f);
             // Same 0.5 s sampling rule as ping: UpdateFrameTime, started with UpdatePingTime in
             // Start, sums the fps samples and keeps their minimum.
-            float fAverageFps = (m_iAccumFps * 2f) / fBatleTime;
+            float fAverageFps = m_iAccumFps / (fBatleTime * 2f);
             GoogleAnalytics.Client.SendEventHit("Battle", "Length", "Length", (int)fBatleTime, false);
             GoogleAnalytics.Client.SendEventHit("Battle", "AveragePing", "AveragePing", (int)fAveragePing, false);
             GoogleAnalytics.Client.SendEventHit("Battle", "MaxPing", "MaxPing", m_iMaxPing, false);
