@@ -303,10 +303,6 @@ namespace StandIn
             {
                 lock (Server.Sync)
                 {
-                    if (m_bEnded)
-                    {
-                        return;
-                    }
                     if ((DateTime.UtcNow - m_roundStart).TotalSeconds >= RoundSeconds)
                     {
                         EndRound();
