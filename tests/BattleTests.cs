@@ -179,6 +179,17 @@ namespace Tests
             Assert.True(bOnA.IsDestroyed);
             Assert.Null(view.Item);
             Assert.False(A.TryGetItem(EItemType.Avatar, bOnA.Id, out bOnA));
+
+            // An item of another type is ignored.
+            A.OnEvent(new EventData { Code = (byte)EDataType.ItemSubscribed, Parameters = new ItemSubscribed("odd", 1, 2, new float[3], 0, 0, null, new Hashtable()).To() });
+            Assert.False(A.TryGetItem((EItemType)2, "odd", out bOnA));
+
+            // A bullet whose prefab has no view: one retry, then the bullet goes on without one.
+            GameObject viewless = new GameObject("Bullet_3");
+            EngineHost.Register("Bullet_3", viewless);
+            viewless.AddComponent<Utils.ObjectInPool>();
+            A.OnEvent(new EventData { Code = (byte)EDataType.ItemSubscribed, Parameters = new ItemSubscribed("shot", 1, (byte)EItemType.Bullet, new float[3], 0, 0, m_b.Avatar.Id, new Hashtable { { "bulletid", 3 } }).To() });
+            Assert.True(A.TryGetItem(EItemType.Bullet, "shot", out bullet));
         }
 
         [Fact]
@@ -262,6 +273,20 @@ namespace Tests
             A.OnEvent(new EventData { Code = (byte)EDataType.SceneObjectReplication, Parameters = new SceneObjectReplication(5, new Hashtable { { "$enabled", false } }, new Hashtable()).To() });
             Assert.False(m_rocket.gameObject.activeSelf);
             Assert.Equal(2, EngineHost.FindActive("ObjectInPool").Count(c => c.name.StartsWith("Effect")));
+
+            // An object under an inactive parent is switched off too.
+            GameObject holder = new GameObject("Holder");
+            holder.SetActive(false);
+            m_fixedBonus.transform.SetParent(holder.transform, false);
+            A.OnEvent(new EventData { Code = (byte)EDataType.SceneObjectReplication, Parameters = new SceneObjectReplication(3, new Hashtable { { "$enabled", false } }, new Hashtable()).To() });
+            Assert.False(m_fixedBonus.gameObject.activeSelf);
+
+            // An interactor on two players reaches both.
+            List<string> interactors = new List<string>();
+            A.Avatar.AddInteractor = (item, iInteractor, iInstance) => interactors.Add(item.Id);
+            ItemOf(A, m_b).AddInteractor = A.Avatar.AddInteractor;
+            A.OnEvent(new EventData { Code = (byte)EDataType.CreateInteractor, Parameters = new CreateInteractor(1, 77, new Hashtable { { A.Avatar.Id, true }, { m_b.Avatar.Id, true } }).To() });
+            Assert.Equal(2, interactors.Count);
 
             // Replication of an id the level doesn't have is dropped.
             A.OnEvent(new EventData { Code = (byte)EDataType.SceneObjectReplication, Parameters = new SceneObjectReplication(99, new Hashtable { { "hp", 5 } }, new Hashtable()).To() });

@@ -34,6 +34,14 @@ namespace Tests
             Assert.Equal(2, Rc.Instance.SelectedVechicleId);
             Assert.Equal(2, Rc.Instance.Items[0].vehicle_id.Value);
             Assert.Equal("SelectCharacter", Application.loadedLevelName);
+
+            // A warning in play is logged; the game's log handler throws nothing.
+            System.IO.TextWriter errors = Console.Error;
+            System.IO.StringWriter printed = new System.IO.StringWriter();
+            Console.SetError(printed);
+            Debug.LogWarning("warning");
+            Console.SetError(errors);
+            Assert.DoesNotContain("threw", printed.ToString());
         }
 
         [Fact]

@@ -44,7 +44,13 @@ namespace MMO.Client.Unity
             
             req[OperationIdField] = m_iNextOperationId;
 
-            return m_peer.OpCustom((byte)eType, req, bReliable);
+            // A request that could not be sent is no longer pending.
+            if (!m_peer.OpCustom((byte)eType, req, bReliable))
+            {
+                m_arActiveOperations.Remove(m_iNextOperationId);
+                return false;
+            }
+            return true;
         }
 
         public bool Register(IOperation op)

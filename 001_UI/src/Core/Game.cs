@@ -160,6 +160,11 @@ namespace Core
         /// </summary>
         private int m_iLocalPlayerKillCount;
 
+        /// <summary>
+        /// True while OnItemAdded retries an item whose object came without a view.
+        /// </summary>
+        private bool m_bItemViewRetry;
+
         public void OnUpdate()
         {
             if (m_netProxy != null)
@@ -241,7 +246,15 @@ namespace Core
             {
                 UnityEngine.Debug.LogError("OMG: " + objName);
                 LevelObjects.Factory.Instance.DumpPoolInfo();
-                this.OnItemAdded(game, item);
+                // One retry with a fresh object; when that has no view either, the item stays
+                // without one.
+                if (!m_bItemViewRetry)
+                {
+                    m_bItemViewRetry = true;
+                    this.OnItemAdded(game, item);
+                    m_bItemViewRetry = false;
+                }
+                return;
             }
             view.AttachTo(item);
             if (item.IsMine && item.Type == MMO.Common.EItemType.Avatar)

@@ -34,8 +34,9 @@ namespace EntryPoint
 
 		void  HandleLog (string logString, string stackTrace, LogType type)
 		{
+            // The trace is logged, not thrown, so the caller goes on; a Log does not come back here.
             if(type != LogType.Log)
-			    throw new System.Exception(stackTrace);
+			    Debug.Log(stackTrace);
 		}
 
         public static void DestroyGameObject(GameObject obj, float fTimeDelay = 0.0f)

@@ -446,14 +446,16 @@ namespace UI
             iCurrXp = (iCurrXp >= iEndLimit) ? iEndLimit : iCurrXp;
             m_xpValue.text = iCurrXp.ToString() + " / " + iEndLimit.ToString();
             // Example: start 100, end 250, xp 180 gives a fill of 80/150, about 0.53.
-            m_xpFill.fillAmount = ((float)(iCurrXp - iStartLimit) / (float)(iEndLimit - iStartLimit));
+            // At the top level both limits are equal: the bar is full.
+            m_xpFill.fillAmount = (iEndLimit > iStartLimit) ? ((float)(iCurrXp - iStartLimit) / (float)(iEndLimit - iStartLimit)) : 1.0f;
 
             m_levelName.text = StaticDb.Instance.levelup[iCurrentLvl].name.Value;
         }
 
         void Rc_OnStartRevardedAds(IOperationHandler handler, EOpRet ret)
         {
-            if (gameObject == null) return;
+            // A destroyed screen compares equal to null; its gameObject can't be read.
+            if (this == null) return;
 
             Cl2Rc_StartRevardedAds.Handler resultHandler = handler as Cl2Rc_StartRevardedAds.Handler;
             if (resultHandler != null)

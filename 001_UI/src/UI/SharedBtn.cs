@@ -38,6 +38,7 @@ public class SharedBtn : MonoBehaviour {
         tex.Apply();
 
         UM_ShareUtility.ShareMedia(string.Empty,"#WarBoxes",tex);
+        Destroy(tex);
     }
 
 	// Update is called once per frame

@@ -215,8 +215,7 @@ namespace MMO.Client.Unity.GameStates
                 return;
             }
 
-            // Only players and bullets are built here. Any other type reaches Teleport with item
-            // still null.
+            // Only players and bullets are built here; any other type is ignored.
             switch (data.m_itemType.To<EItemType>())
             {
                 case EItemType.Avatar:
@@ -225,6 +224,8 @@ namespace MMO.Client.Unity.GameStates
                 case EItemType.Bullet:
                     item = new Bullet(data.m_itemId, data.m_itemType.To<EItemType>(), m_game, data.m_avatarsItemId, data.m_replication);
                     break;
+                default:
+                    return;
             }
             var pos = new UnityEngine.Vector3(data.m_positionX, data.m_positionY, data.m_positionZ);
             // The item is placed before AddItem, so it never appears in the game at its default

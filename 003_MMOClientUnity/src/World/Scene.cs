@@ -100,9 +100,8 @@ namespace MMO.Client.Unity.World
 			foreach (string id in data.m_objects.Keys) {
 				Item item;
 				if (NetGame.Instance.TryGetItem(MMO.Common.EItemType.Avatar, id, out item)) {
-					// Add throws if this instance id is already mapped, for example when several
-					// players match.
-					m_arInteractor2Item.Add(data.m_instanceId, item);
+					// Every matching player gets the interactor; the instance id maps to the last one.
+					m_arInteractor2Item[data.m_instanceId] = item;
 					if (item.AddInteractor != null) {
 						item.AddInteractor(item, data.m_interactorId, data.m_instanceId);
 					}
@@ -149,16 +148,19 @@ namespace MMO.Client.Unity.World
 		}
 
 		/// <summary>
-		/// Overwrites the file; serialization fails if ToSerialize returns null because no rules
-		/// are set.
+		/// Overwrites the file; with no rules set, ToSerialize returns null and the file is left
+		/// untouched.
 		/// </summary>
 		public bool Save(string strFileName)
 		{
+			SceneSerializeWrapper data = ToSerialize();
+			if (data == null)
+				return false;
 			using (System.IO.FileStream fs = System.IO.File.Open(strFileName, FileMode.Create)) {
 				if (fs != null) {
 					Type[] types = new Type[] { typeof(SceneObjectId) };
 					XmlSerializer serializer = new XmlSerializer(typeof(SceneSerializeWrapper), types);
-					serializer.Serialize(fs, ToSerialize());
+					serializer.Serialize(fs, data);
 					fs.Close();
 					return true;
 				}

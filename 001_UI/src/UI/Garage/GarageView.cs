@@ -75,6 +75,11 @@ namespace UI.Garage
                     {
                         GoogleAnalytics.Client.SendEventHit("BuyTank", StaticDb.Instance.vehicle[sel.Record.id.Value].name.Value, String.Empty, -1);
                     }
+                    else if (m_currentSelected == sel)
+                    {
+                        // A refused purchase can be tried again.
+                        m_buyButton.gameObject.SetActive(true);
+                    }
                     // Called whether or not the purchase succeeded; it only selects when the
                     // vehicle is now owned.
                     OnPressSelectCurrVehicle();

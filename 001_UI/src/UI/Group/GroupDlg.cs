@@ -67,6 +67,8 @@ namespace UI.Group
 
         void DeleteGroup(Rc2Cl_ChangeGroupState state)
         {
+            // A fade-in still running must not show the panel again.
+            StopAllCoroutines();
             m_canvasGroup.interactable = false;
             m_canvasGroup.alpha = 0;
         }

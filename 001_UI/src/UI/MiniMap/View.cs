@@ -71,7 +71,7 @@ namespace UI.MiniMap
         }
 
         /// <summary>
-        /// The marker is destroyed but the dictionary entry stays.
+        /// The marker is destroyed and the entry removed, so a rebuild no longer reaches it.
         /// </summary>
         public void OnDestroyTile(SimpleElement tile)
         {
@@ -82,6 +82,7 @@ namespace UI.MiniMap
                 {
                     EntryPoint.AppEntry.DestroyGameObject(tileInfo.m_element.gameObject);
                 }
+                m_arTiles.Remove(tile);
             }
         }
 

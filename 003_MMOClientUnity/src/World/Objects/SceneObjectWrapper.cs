@@ -79,12 +79,13 @@ namespace MMO.Client.Unity.World.Objects
             get { return gameObject.activeInHierarchy; }
             set
             {
-                if (this.gameObject == null)
+                // A destroyed wrapper compares equal to null; its gameObject can't be read.
+                if (this == null)
                     return;
 
-                // SetActive and OnEnabledChanged run only on a real change. Setting the current
-                // value raises nothing.
-                if (gameObject.activeInHierarchy != value)
+                // SetActive and OnEnabledChanged run only on a real change of the object's own
+                // flag, so an object under an inactive parent can still be switched off.
+                if (gameObject.activeSelf != value)
                 {
                     gameObject.SetActive(value);
                     OnEnabledChanged();
