@@ -44,11 +44,10 @@ namespace MMO.Common.NetData
 			// its underlying integer type; anything else throws InvalidCastException.
 			EDataType type = (EDataType)arData[DataTypeKey];
 			IEventHandler ev = eventDb.Instance(type);
-			Data data = ev.Data;
 			
 			// The result is ignored because From always returns true; missing keys or wrong types
 			// throw instead.
-			data.From(arData);
+			ev.Data.From(arData);
 
 			return ev;
 		}
@@ -63,8 +62,7 @@ namespace MMO.Common.NetData
 		{
 			Dictionary<byte, object> dict = new Dictionary<byte, object>();
 
-			Type t = GetType();
-			FieldInfo[] fields = t.GetFields();
+			FieldInfo[] fields = GetType().GetFields();
 
 			byte id = 0;
 			foreach (FieldInfo field in fields)
@@ -85,8 +83,7 @@ namespace MMO.Common.NetData
 		/// </summary>
 		public bool From(Dictionary<byte, object> netData)
 		{
-			Type t = GetType();
-			FieldInfo[] fields = t.GetFields();
+			FieldInfo[] fields = GetType().GetFields();
 
 			byte id = 0;
 			foreach (FieldInfo field in fields)
@@ -147,9 +144,9 @@ namespace MMO.Common.NetData
 		}
 		#endregion IEventHandler
 
-		public EventHandler(Action<T> hl)
+		public EventHandler(Action<T> handler)
 		{
-			m_handler = hl;
+			m_handler = handler;
 			// Needs a public parameterless constructor on T; each Data subclass shown has one.
 			m_data = (T)Activator.CreateInstance( typeof(T) );
 		}

@@ -48,8 +48,7 @@ namespace MMO.Common.Operations
 		{
 			Dictionary<byte, object> dict = new Dictionary<byte, object>();
 
-			Type t = GetType();
-			FieldInfo[] fields = t.GetFields();
+			FieldInfo[] fields = GetType().GetFields();
 
 			byte id = 0;
 			foreach (FieldInfo field in fields)
@@ -67,8 +66,7 @@ namespace MMO.Common.Operations
 		/// </summary>
 		public bool From(Dictionary<byte, object> netData)
 		{
-			Type t = GetType();
-			FieldInfo[] fields = t.GetFields();
+			FieldInfo[] fields = GetType().GetFields();
 
 			byte id = 0;
 			foreach (FieldInfo field in fields)
@@ -206,7 +204,7 @@ namespace MMO.Common.Operations
 		}
 	}
 
-	#region Rc2Cl
+	#region Cl2Rc
 
 	public class Cl2Rc_AddFriendSuccess : BaseOperation
 	{
@@ -482,5 +480,5 @@ namespace MMO.Common.Operations
 			public byte m_iErrorCode;
 		}
 	}
-	#endregion Rc2Cl
+	#endregion Cl2Rc
 }

@@ -15,8 +15,7 @@ namespace MMO.Common.Utils
 			m_arName2Type = new Dictionary<string, Type>();
 
 			// Only T's own assembly is scanned; marked types in other assemblies are never found.
-			var thisType = typeof(T);
-			var types = thisType.Assembly.GetTypes();
+			var types = typeof(T).Assembly.GetTypes();
 
 			foreach (var curType in types)
 			{

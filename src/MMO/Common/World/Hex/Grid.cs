@@ -177,8 +177,8 @@ namespace MMO.Common.World.Hex {
 					return false;
 				}
 
-				XmlSerializer xmlSceneInfo = new XmlSerializer(typeof(GridSerializeWrapper));
-		        xmlSceneInfo.Serialize(sr, ToSerialize());
+				XmlSerializer serializer = new XmlSerializer(typeof(GridSerializeWrapper));
+		        serializer.Serialize(sr, ToSerialize());
 
 		        sr.Close();
 			}
@@ -224,21 +224,21 @@ namespace MMO.Common.World.Hex {
 		{
 			// 0.523599 rad is 30 degrees; cos gives about 0.866 of CellSize.
 			float fRadius = (float)Math.Cos(0.523599f) * CellSize;
-			int fIndX = (int)((vPoint.x - Pos.x) / (CellSize * 1.5f));
-			int fIndY = (int)((vPoint.z - Pos.z) / (fRadius * 2));
+			int iIndX = (int)((vPoint.x - Pos.x) / (CellSize * 1.5f));
+			int iIndY = (int)((vPoint.z - Pos.z) / (fRadius * 2));
 
-			if(fIndX >= Width || fIndY >= Height || fIndX < 0 || fIndY < 0) {
+			if(iIndX >= Width || iIndY >= Height || iIndX < 0 || iIndY < 0) {
 				return null;
 			}
 
-			if (Cells[fIndX, 0, fIndY].IsInside(vPoint))
+			if (Cells[iIndX, 0, iIndY].IsInside(vPoint))
 			{
-				return Cells[fIndX, 0, fIndY];
+				return Cells[iIndX, 0, iIndY];
 			}
 
 			// Near the border between cells the guessed index can be off by one, so the neighbours
 			// are tried.
-			List<Cell> arNeigborCells = GetNeighboringCells(fIndX, fIndY, null);
+			List<Cell> arNeigborCells = GetNeighboringCells(iIndX, iIndY, null);
 			foreach(var curCell in arNeigborCells)
 			{
 				if (curCell.IsInside(vPoint))
