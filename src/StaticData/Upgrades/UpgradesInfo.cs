@@ -114,10 +114,10 @@ namespace StaticData.Upgrades
             /// и каждые 60 секунд длятся равны одной кости мамонта! 0_0
             int seconds = CalcTimeSeconds(iLevel, iVehicleId);
             // Whole minutes, cut down: 1800 seconds gives 30, 59 seconds gives 0.
-            int p = (int)(seconds / 60.0f);
+            int iPrice = (int)(seconds / 60.0f);
             // At least 1 is charged, even for upgrades under one minute.
-            if (p < 1) return 1;
-            else return p;
+            if (iPrice < 1) return 1;
+            else return iPrice;
         }
 
     }
