@@ -28,10 +28,10 @@ namespace Utils
             {
                 // Holds the previous value. Side effects run only on an actual change, so repeated
                 // sets don't skew the pool's used count.
-                bool newVal = m_bUsed;
+                bool bWasUsed = m_bUsed;
                 m_bUsed = value;
 
-                if (newVal != m_bUsed)
+                if (bWasUsed != m_bUsed)
                 {
                     if (m_bUsed)
                     {

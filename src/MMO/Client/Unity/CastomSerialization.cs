@@ -21,8 +21,7 @@ namespace MMO.Client.Unity
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             using (MemoryStream memoryStream = new MemoryStream(customobject))
             {
-                object result = binaryFormatter.Deserialize(memoryStream);
-                return result;
+                return binaryFormatter.Deserialize(memoryStream);
             }
         }
     }

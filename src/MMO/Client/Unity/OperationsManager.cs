@@ -16,7 +16,7 @@ namespace MMO.Client.Unity
         /// <summary>
         /// Parameter key that carries the request id. Responses are read back with the same key.
         /// </summary>
-        private const byte OperationIdField = 254;
+        private const byte OperationIdField = (byte)OperationEnvData.OperationId;
 
         private int m_iNextOperationId;
         private Peer m_peer;
@@ -132,7 +132,7 @@ namespace MMO.Client.Unity
             EOpRet ret;
 
             // The handler is disposed however the response ends.
-            using (IOperationHandler tmp = hnd)
+            using (hnd)
             {
                 if (returnCode == ReturnCode.Ok)
                 {

@@ -139,9 +139,7 @@ namespace MMO.Client.Unity.GameStates
         {
             ++s_iCount;
 
-            bool bRes = m_game.OpManager.OnOperationResponsed((EType)operationResponse.OperationCode, operationResponse.Parameters, (ReturnCode)operationResponse.ReturnCode);
-
-            return bRes;
+            return m_game.OpManager.OnOperationResponsed((EType)operationResponse.OperationCode, operationResponse.Parameters, (ReturnCode)operationResponse.ReturnCode);
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace MMO.Client.Unity.Items
             : base(id, EItemType.Bullet, game, strAvatarItemId, replication)
         {
             // "bulletid" must be present as a boxed int, or .Value throws.
-            m_record = StaticDb.Instance.bullet[(long)(replication["bulletid"] as int?).Value];
+            m_record = StaticDb.Instance.bullet[(replication["bulletid"] as int?).Value];
             m_strCasterId = replication["caster"] as string;
         }                
     }

@@ -39,7 +39,7 @@ namespace MMO.Client.Unity.Operations
 
             public override EOpRet OnStart()
             {
-                // A failed reply returns Error instead of Continue, so callers can tell rejected
+                // A failed reply returns FAULED instead of SUCCESS, so callers can tell rejected
                 // explosions apart through the EOpRet passed to the callback.
                 if (!this.Response.m_bSuccess)
                 {

@@ -49,11 +49,11 @@ namespace MMO.Client.Unity.Operations
 
                         SItemInfo info = Response.m_vehicles[itemId] as SItemInfo;
                         item.vehicle_id = new Variant<int>(info.m_vehicleId);
-                        item.upgrade_armor = new Variant<int>((int)info.m_upgradeArmor);
-                        item.upgrade_engine = new Variant<int>((int)info.m_upgradeEngine);
-                        item.upgrade_tower = new Variant<int>((int)info.m_upgradeTower);
-                        item.upgrade_track = new Variant<int>((int)info.m_upgradeTrack);
-                        item.upgrade_gun = new Variant<int>((int)info.m_upgradeGun);
+                        item.upgrade_armor = new Variant<int>(info.m_upgradeArmor);
+                        item.upgrade_engine = new Variant<int>(info.m_upgradeEngine);
+                        item.upgrade_tower = new Variant<int>(info.m_upgradeTower);
+                        item.upgrade_track = new Variant<int>(info.m_upgradeTrack);
+                        item.upgrade_gun = new Variant<int>(info.m_upgradeGun);
                         m_rc.Items.Add(item);
                     }
 

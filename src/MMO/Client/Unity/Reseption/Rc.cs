@@ -230,13 +230,13 @@ namespace MMO.Client.Unity.Reseption
             if (m_peer == null)
                 return false;
 
-            bool b = m_peer.OpManager.RequestOperation(eType, handler, finishCallback, bReliable);
-            if (!b)
+            bool isOpRequested = m_peer.OpManager.RequestOperation(eType, handler, finishCallback, bReliable);
+            if (!isOpRequested)
             {
                 Debug.Log("Invalid operation request! " + eType.ToString());
             }
 
-            return b;
+            return isOpRequested;
         }
 
         public void DebugReturn(DebugLevel level, string message)
@@ -248,7 +248,7 @@ namespace MMO.Client.Unity.Reseption
         {
             // Data.ReadData asks IEventDataDb.Instance below for a handler by event type. Unknown
             // types yield null and are logged as errors.
-            var evData = Data.ReadData(this, eventData.Parameters) as IEventHandler;
+            var evData = Data.ReadData(this, eventData.Parameters);
             if (evData != null)
             {
                 evData.Exec();
@@ -378,7 +378,7 @@ namespace MMO.Client.Unity.Reseption
 
             // Only text messages (type 1) are stored and mark the channel as unread. Other types
             // are only forwarded to the callback.
-            if (data.m_messageType == 1) //text
+            if (data.m_messageType == (byte)MMO.Common.Operations.EChatMessageType.Text) //text
             {
                 List<SChatMessage> list;
                 if (!m_arChatMessages.TryGetValue(data.m_channelId, out list))

@@ -74,7 +74,7 @@ namespace MMO.Client.Unity.Weapon
             if (Time.time - m_fOldAttackTime < Cooldown)
                 return false;
 
-            var bullet = StaticDb.Instance.bullet[m_record.bullet_id.Value] as StaticData.bullet;
+            var bullet = StaticDb.Instance.bullet[m_record.bullet_id.Value];
             if (bullet == null)
                 return false;
 

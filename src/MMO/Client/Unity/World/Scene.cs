@@ -171,9 +171,9 @@ namespace MMO.Client.Unity.World
 		//////////////////
 		void RegChildsReqursive(Transform obj)
 		{
-			for (int comp = 0; comp < obj.childCount; comp++)
+			for (int i = 0; i < obj.childCount; i++)
 			{
-				Transform trn = obj.GetChild(comp);
+				Transform trn = obj.GetChild(i);
 				Objects.SceneObjectWrapper so = trn.GetComponent<Objects.SceneObjectWrapper>();
 				if (so)
 				{

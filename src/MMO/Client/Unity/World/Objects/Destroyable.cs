@@ -38,7 +38,7 @@ namespace MMO.Client.Unity.World.Objects
 		public override void HandleEvent(int iEventId, Hashtable param)
 		{
 			// Event 0 is the only event this object reacts to; other ids are ignored.
-			if (iEventId == 0) {				// destroy event !
+			if (iEventId == (int)MMO.Common.World.SceneObjectTypes.Destroyable.Events.ON_DEATH) {				// destroy event !
 				OnDeath();
 			}
 		}

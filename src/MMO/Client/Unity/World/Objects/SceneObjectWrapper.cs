@@ -62,9 +62,7 @@ namespace MMO.Client.Unity.World.Objects
                 if (transform.parent == null)
                     return null;
 
-                SceneObjectWrapper parentObject = transform.parent.GetComponent<SceneObjectWrapper>();
-
-                return parentObject;
+                return transform.parent.GetComponent<SceneObjectWrapper>();
             }           
         }
 
@@ -227,10 +225,10 @@ namespace MMO.Client.Unity.World.Objects
 
             // "Brothers" are the other wrappers on the same GameObject, listed by their ids.
             SceneObjectWrapper[] brothers = this.GetComponents<SceneObjectWrapper>();
-            foreach(SceneObjectWrapper cons in brothers)
+            foreach(SceneObjectWrapper brother in brothers)
             {
-                if (cons != this)
-                    result.brothers.Add(cons.Id);
+                if (brother != this)
+                    result.brothers.Add(brother.Id);
             }
 
 

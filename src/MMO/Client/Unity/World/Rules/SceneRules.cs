@@ -26,11 +26,11 @@ namespace MMO.Client.Unity.World.Rules
 		public override void HandleEvent(int iEventId, Hashtable param)
 		{
 			// Event 0 shows a kill message; event 1 is passed on to the listener unchanged.
-			if (iEventId == 0)			// kill info
+			if (iEventId == (int)MMO.Common.World.Rules.CTF.EEvents.ON_KILL)			// kill info
 			{
 				NetGame.Instance.GameListener.ShowKillInfo(NetGame.Instance, param["killer"] as string, param["target"] as string);
 			}
-			if (iEventId == 1) 
+			if (iEventId == (int)MMO.Common.World.Rules.CTF.EEvents.ON_SYNCH_TIMER) 
 			{
 				NetGame.Instance.GameListener.OnGameRulerEvent(NetGame.Instance, iEventId, param);
 			}
