@@ -237,7 +237,7 @@ namespace Tests
             dlg.m_userName = new GameObject("name").AddComponent<UnityEngine.UI.Text>();
             dlg.m_buttons = new GameObject("buttons").transform;
             dlg.ChannelId = 2;
-            dlg.AcclId = Them.Id;
+            dlg.AccountId = Them.Id;
             dlg.UserName = Them.Name;
             dlg.Message = "seen";
             obj.SetActive(true);

@@ -448,16 +448,14 @@ namespace Core
         public static void ApplyRenderQuality()
         {
             // Quality level index 1 is used when nothing is stored.
-            int q = PlayerPrefs.GetInt(PlayerPrefs_RenderQuality, 1);
-            QualitySettings.SetQualityLevel(q);
+            QualitySettings.SetQualityLevel(PlayerPrefs.GetInt(PlayerPrefs_RenderQuality, 1));
         }
 
         public static void ApplySound()
         {
             // 0, which is also the default, means sound on. Any other value mutes and pauses all
             // audio.
-            int q = PlayerPrefs.GetInt(PlayerPrefs_Sound, 0);
-            if(q == 0)
+            if(PlayerPrefs.GetInt(PlayerPrefs_Sound, 0) == 0)
             {
                 AudioListener.volume = 1;
                 AudioListener.pause = false;

@@ -7,7 +7,7 @@ namespace LevelObjects
 	
         private void Start()
         {
-            BoxCollider trigerCollider = GetComponent<BoxCollider>() as BoxCollider;
+            BoxCollider trigerCollider = GetComponent<BoxCollider>();
             // Forced to a trigger so items pass through and the enter and exit callbacks fire
             // instead of collisions.
             trigerCollider.isTrigger = true;
@@ -16,7 +16,7 @@ namespace LevelObjects
 	
         private void OnTriggerEnter(Collider col)
         {
-            var itemView = col.GetComponent<ItemView>() as ItemView;
+            var itemView = col.GetComponent<ItemView>();
             if (itemView == null) return;
 
             itemView.HideFromRadar(true);
@@ -28,7 +28,7 @@ namespace LevelObjects
         /// </summary>
         private void OnTriggerExit(Collider col)
         {
-            var itemView = col.GetComponent<ItemView>() as ItemView;
+            var itemView = col.GetComponent<ItemView>();
             if (itemView == null) return;
 
             itemView.HideFromRadar(false);

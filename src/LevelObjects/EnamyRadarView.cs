@@ -19,11 +19,11 @@ namespace LevelObjects
                 // the object is active.
                 yield return new WaitForSeconds(0.5f);
 
-                ((MeshRenderer)GetComponent<MeshRenderer>()).enabled = false;
+                GetComponent<MeshRenderer>().enabled = false;
 
                 yield return new WaitForSeconds(5);
 
-                ((MeshRenderer)GetComponent<MeshRenderer>()).enabled = true;
+                GetComponent<MeshRenderer>().enabled = true;
             }
         }
 	

@@ -256,7 +256,7 @@ namespace UI
         {
             // State 6 is the group state that moves every member into the lobby with the current
             // vehicle.
-            if (data.m_state == 6)
+            if ((EGroupStateCommand)data.m_state == EGroupStateCommand.StartGame)
             {
                 GoogleAnalytics.Client.SendEventHit("StartLobby",
                     StaticDb.Instance.vehicle[SelectedVehicle].name.Value,

@@ -19,14 +19,14 @@ public class SharedBtn : MonoBehaviour {
 
     void OnClick()
     {
-        StartCoroutine(SaveScreenshot());
+        StartCoroutine(ShareScreenshot());
     }
 	
     /// <summary>
     /// Waits for the end of the frame so ReadPixels copies the fully rendered screen. It then
     /// shares the full-screen capture with a hashtag.
     /// </summary>
-    IEnumerator SaveScreenshot()
+    IEnumerator ShareScreenshot()
     {
         yield return new WaitForEndOfFrame();
 

@@ -69,7 +69,7 @@ namespace UI
             else
             {
                 // If billing is not ready yet, the price fills in from the init callback.
-                m_inapp.OnInitComplite += afp;
+                m_inapp.OnInitComplite += OnInAppInitComplete;
             }
 
             // Account age now is the age at login plus the seconds since login. Time.time is used,
@@ -154,7 +154,7 @@ namespace UI
             return ret;
         }
 
-        void afp(bool sucess)
+        void OnInAppInitComplete(bool sucess)
         {
             if (sucess)
             {

@@ -113,7 +113,7 @@ namespace UI.Garage
 
         public void OnClickVehicleList(int id)
         {
-            m_vehicleList.horizontalNormalizedPosition = (float)id / (float)(m_content.childCount - 1); ;
+            m_vehicleList.horizontalNormalizedPosition = (float)id / (float)(m_content.childCount - 1);
         }
 
         void Update()

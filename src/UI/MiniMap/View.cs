@@ -36,7 +36,7 @@ namespace UI.MiniMap
 
                 // m_eType indexes the prefab array and m_iLayerId the layer array, so their order
                 // must match the enum and range.
-                tileInfo.m_element = (RectTransform)Instantiate(m_arPrefabs[(int)tile.m_eType]);
+                tileInfo.m_element = Instantiate(m_arPrefabs[(int)tile.m_eType]);
                 tileInfo.m_element.SetParent(m_layers[tile.m_iLayerId], false);
                 tileInfo.m_element.transform.localScale = Vector3.one;
 

@@ -14,7 +14,7 @@ namespace UI.Social.Chat
         public Transform m_buttons;
 
         public int ChannelId { get; set; }
-        public int AcclId { get; set; }
+        public int AccountId { get; set; }
         public string UserName { get; set; }
         public string Message { get; set; }
 
@@ -35,7 +35,7 @@ namespace UI.Social.Chat
         /// </summary>
         public void Ban(int iHours)
         {
-            Reseption.RcClient.Instance.Rc.TryBanChat(ChannelId, UserName, Message, iHours, AcclId);
+            Reseption.RcClient.Instance.Rc.TryBanChat(ChannelId, UserName, Message, iHours, AccountId);
             Exit();
         }
 
